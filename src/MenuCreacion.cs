@@ -1,0 +1,111 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Shows the recipe panel and waits until the player picks a recipe, then reports the choice to the
+/// FuncionesBotones that asked.
+/// </summary>
+public class MenuCreacion : MonoBehaviour
+{
+    public GameObject panelGeneral;
+    public GameObject panelMenuBorde;
+    public GameObject panelMenuOpciones;
+    public GameObject panel;
+
+    public Button botonConfirmar;
+
+    public Materiales.Objetos materialSeleccionado;
+
+    public ControladorMovimiento cMovimiento;
+    public FuncionesBotones fb;
+
+    public string condicionSeleccionada;
+    public int cantidadSelecionada;
+    public bool baux = false;
+
+    public Materiales materialSeleccionado1;
+    
+    public List<Recetas> recetas;
+    
+    public GameObject prefabsOpcionesCreacion;
+    public GameObject contentOpciones;
+
+    public void CrearOpcionesRecetas()
+    {
+        for(int i = 0; i < recetas.Count; i++)
+        {
+            GameObject aux = Instantiate(prefabsOpcionesCreacion, contentOpciones.transform);
+            ControladorOpcionCreacion cOpcionCreacion = aux.GetComponent<ControladorOpcionCreacion>();
+            cOpcionCreacion.recetaObjeto = recetas[i];
+            cOpcionCreacion.materialesObjetos = recetas[i].material;
+            cOpcionCreacion.materialSprite = recetas[i].recetaSprite;
+
+            // The two listeners run in the order added; both run in the same click, so the recipe
+            // is set before the waiting coroutine resumes.
+            aux.GetComponent<Button>().onClick.RemoveAllListeners();
+
+            aux.GetComponent<Button>().onClick.AddListener(()=> CambiarBool());
+            aux.GetComponent<Button>().onClick.AddListener(()=>AsignarCreacion(cOpcionCreacion));
+
+        }
+    }
+
+    /// <summary>
+    /// Movement buttons stay disabled while the panel is open; baux is reset at the end so the next
+    /// call waits again.
+    /// </summary>
+    public IEnumerator MenuCreacionCorrutina(FuncionesBotones fbF)
+    {
+        fb = fbF;
+        panelGeneral.SetActive(true);
+        print("En corrutina de MenuCreacion");
+
+        cMovimiento.bPulsarBoton = false;
+
+        while(!baux)
+        {
+            yield return null;  
+        }
+
+
+        cMovimiento.bPulsarBoton = true;
+        fb.condicionConfirmada = true;
+        panelGeneral.SetActive(false);
+
+        baux = false;
+        yield return null;
+    }
+
+    /// <summary>
+    /// Stopping from outside skips the restore steps, so bPulsarBoton stays false and
+    /// condicionConfirmada is not set.
+    /// </summary>
+    public void PararCorrutina()
+    {
+        StopAllCoroutines();
+        panelGeneral.SetActive(false);
+        baux = false;
+    }
+
+    public void AsignarCreacion(ControladorOpcionCreacion cOpcion)
+    {
+      fb.receta = cOpcion.recetaObjeto;   
+    }
+
+    public void CambiarBool()
+    {
+        baux = true;
+    }
+
+    void Start()
+    {
+        cMovimiento = FindAnyObjectByType<ControladorMovimiento>();
+        CrearOpcionesRecetas();
+    }
+
+    
+
+  
+}
