@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Pool;
 using UnityEngine.UI;
 
 /// <summary>
@@ -389,10 +388,6 @@ public class ControladorAccionesPanelIzq : MonoBehaviour
     //Esta funcion es la que se encarga de asignar funciones iniciales a los botones en el panel de la derecha
     public bool AsignarBotonesPanelDer(ButtonManager bm, ControladorRobots CR)
     {
-        // These variables are declared outside the loop and captured by the lambdas below. Every
-        // listener sees the last value assigned, not the button it was added to.
-        FuncionesBotones fbBotonAccion;
-        FuncionesBotones fbAccionCondicional;
 
         print("Este es la cantidad de acciones que tengo en asignar botones: " + bm.aAccionesSelec.Count.ToString());
         print("Este objeto se esta evaluando: " + bm.name);
@@ -408,7 +403,7 @@ public class ControladorAccionesPanelIzq : MonoBehaviour
             //Se le asigna un padre al boton padre
             botonPanelDerechoPadre.transform.SetParent(bm.contentPanel.transform, false);
                                                                                          //Se le asigna  el script funcionesBotones para asignarle los valores
-            fbBotonAccion = botonPanelDerechoPadre.GetComponent<FuncionesBotones>();
+            FuncionesBotones fbBotonAccion = botonPanelDerechoPadre.GetComponent<FuncionesBotones>();
             //Se le asignan las variables correspondientes
             AsignarFb(bm.aAccionesSelec[j], fbBotonAccion, bm, CR, botonPanelDerechoPadre);
             //Se agrega todo al panelDerecho
@@ -437,11 +432,10 @@ public class ControladorAccionesPanelIzq : MonoBehaviour
                     po.transform.SetParent(bm.contentPanel.transform, false);
                     //Se le cambia su tamaño para identificar que estan adentro del condicional
                     po.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
-                    // This is the shared variable, so the EliminarBotonCondHijo listener targets
-                    // the last body button assigned.
-                    fbAccionCondicional = po.GetComponent<FuncionesBotones>();
+                    FuncionesBotones fbAccionCondicional = po.GetComponent<FuncionesBotones>();
                     //Se le asignan las funciones necesarias al boton de la accion condicinal
                     AsignarFb(accB, fbAccionCondicional, bm, CR, po);
+                    fbAccionCondicional.accionCiclo = ac;
                     fbAccionCondicional.button.onClick.RemoveAllListeners();
                     fbAccionCondicional.button.onClick.AddListener(() =>
                     {
@@ -468,8 +462,9 @@ public class ControladorAccionesPanelIzq : MonoBehaviour
                     //Se le asigna al padre para que se visualice adecuadamente
                     botonPanelDerechoHijo.transform.SetParent(bm.contentPanel.transform, false);
                     //Se le asignan las funciones necesarias al boton de la accion condicinal
-                    fbAccionCondicional = botonPanelDerechoHijo.GetComponent<FuncionesBotones>();
+                    FuncionesBotones fbAccionCondicional = botonPanelDerechoHijo.GetComponent<FuncionesBotones>();
                     AsignarFb(ac.accionesSi.accionesBases[k], fbAccionCondicional, bm, CR, botonPanelDerechoHijo);
+                    fbAccionCondicional.accionCondicional = ac;
                     //Se le cambia su tamaño para identificar que estan adentro del condicional
                     botonPanelDerechoHijo.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
                     fbAccionCondicional.button.onClick.RemoveAllListeners();
@@ -496,10 +491,11 @@ public class ControladorAccionesPanelIzq : MonoBehaviour
                     //Se le asigna al padre para que se visualice adecuadamente
                     botonPanelDerechoHijo.transform.SetParent(bm.contentPanel.transform, false);
                     //Se le asignan las funciones necesarias al boton de la accion condicinal
-                    fbAccionCondicional = botonPanelDerechoHijo.GetComponent<FuncionesBotones>();
+                    FuncionesBotones fbAccionCondicional = botonPanelDerechoHijo.GetComponent<FuncionesBotones>();
                     //Se le cambia su tamaño para identificar que estan adentro del condicional
                     botonPanelDerechoHijo.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
                     AsignarFb(ac.accionesNo.accionesBases[k], fbAccionCondicional, bm, CR, botonPanelDerechoHijo);
+                    fbAccionCondicional.accionCondicional = ac;
                     fbAccionCondicional.button.onClick.RemoveAllListeners();
                     //Se le asigna una funcion
                     fbAccionCondicional.button.onClick.AddListener(() =>

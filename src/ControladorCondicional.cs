@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using DG.Tweening;
-using UnityEngine.EventSystems;
 using static AccionBase;
 using System;
 using System.Collections.Generic;

@@ -20,9 +20,9 @@ public class ControladorPanelIfDerecho : MonoBehaviour
         AccionCondicional ac = buttonManager.aAccionesSelec.Find(ac => ac is AccionCondicional) as AccionCondicional;
         print("Esta es la cantidad de acciones si:" + ac.accionesSi.accionesBases.Count);
         print("Esta es la cantidad de acciones no:" + ac.accionesNo.accionesBases.Count);
-        // Refunds the energy the conditional consumed by adding its cost back to what remained
-        // when it was placed.
-        cMovimiento.cr.iCantEnergia = ac.iCantEnergiaRestante + ac.iCantEnergia;
+        // Placing the conditional took nothing from the robot, so it gets back the energy it had
+        // when the conditional was placed.
+        cMovimiento.cr.iCantEnergia = ac.iCantEnergiaRestante;
         cMovimiento.ActualizarEnergiaInfoPantalla(cMovimiento.cr.iCantEnergia);
         //Desactivar los botones
         DesactivarBotonesAccionIf(cMovimiento,buttonManager, ac);

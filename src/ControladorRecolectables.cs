@@ -1,6 +1,5 @@
 using DG.Tweening;
 using UnityEngine;
-using UnityEngine.Pool;
 
 /// <summary>
 /// A breakable board object. Each hit costs one life, and a broken object can drop a material.

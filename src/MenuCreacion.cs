@@ -79,14 +79,16 @@ public class MenuCreacion : MonoBehaviour
     }
 
     /// <summary>
-    /// Stopping from outside skips the restore steps, so bPulsarBoton stays false and
-    /// condicionConfirmada is not set.
+    /// Cancels the menu: the buttons come back on and the waiting FuncionesBotones learns that
+    /// the choice was cancelled.
     /// </summary>
     public void PararCorrutina()
     {
         StopAllCoroutines();
         panelGeneral.SetActive(false);
         baux = false;
+        cMovimiento.bPulsarBoton = true;
+        fb.condicionCancelada = true;
     }
 
     public void AsignarCreacion(ControladorOpcionCreacion cOpcion)

@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Lista de acciones dentro de un if (Si o No) o de un ciclo, con la energia que le queda para
+/// agregar mas.
+/// </summary>
+[System.Serializable]
+public class BloqueAcciones
+{
+    public List<AccionBase> accionesBases = new List<AccionBase>();
+    public int iCantEnergiaRestante;
+}
