@@ -58,12 +58,7 @@ public class AccionCiclo : AccionBase
         accionesSi.accionesBases.Clear();
         DevolverBoton(pool, poolTipoObjeto, gBoton, cr);
         bm.aAccionesSelec.Remove(this);
-        // Ningun boton de la paleta ni el panel Si/No siguen apuntando al ciclo quitado
-        // (AsignarBotonesPanelIzq limpia accionCondicional pero no accionCiclo)
-        foreach (FuncionesBotones fb in cr.cAcciones.funcionesBotones)
-        {
-            if (fb.accionCiclo == this) fb.accionCiclo = null;
-        }
+        // El panel Si/No deja de apuntar al ciclo quitado
         if (cr.cAcciones.panelCondDer.accionCiclo == this) cr.cAcciones.panelCondDer.accionCiclo = null;
         TerminarEliminarBloque(cr);
     }

@@ -173,8 +173,9 @@ public class ControladorAccionesPanelIzq : MonoBehaviour
             int j = i;
             funcionesBotones[j].buttonManager = bm;
             funcionesBotones[j].controladorRobots = CR;
-            // Clearing the conditional here means clicks add to the main sequence.
+            // Clearing the conditional and the loop here means clicks add to the main sequence.
             funcionesBotones[j].accionCondicional = null;
+            funcionesBotones[j].accionCiclo = null;
 
             // Se deja limpio el contenido del boton para evitar que se acumulen eventos
             Button b = funcionesBotones[j].GetComponent<Button>();

@@ -96,7 +96,7 @@ public class ControladorEntrega : MonoBehaviour
         cumplioObjetivo = true;
     }
 
-    //Se realiza cuando FinalizarDialogo
+    //Se realiza cuando termina la ejecucion de los programas
     public void AsignarDatosDeSiguienteObjetivo()
     {
         //Si no se cumplio no deja pasar
@@ -123,6 +123,7 @@ public class ControladorEntrega : MonoBehaviour
         print("ESTE ES EL INDICE DESPUES DEL COMPROBAR: " + controladorDialogos.indiceDialogo);
         //Se activa el panel y despliega el dialogo
         controladorDialogos.panelDialogo.SetActive(true);
+        controladorDialogos.MostrarDialogo(controladorDialogos.indiceDialogo.ToString());
         controladorDialogos.controladorMovimiento.PulsarDesactivarBotones();
         controladorDialogos.botonIniciar.SetActive(false);
         //Se limpia la lista de los objetos que tiene el robot en su inventario, por lo que este queds vacio

@@ -116,6 +116,9 @@ public class ControladorTurnos : MonoBehaviour
         controladorMovimiento.ActualizarEnergiaInfoPantalla(0);
         yield return null;
 
+        // A met objective leads on to the next one once the run is over.
+        FindAnyObjectByType<ControladorEntrega>().AsignarDatosDeSiguienteObjetivo();
+
         // Cleared only at the very end, so IniciarMovimiento ignores new requests until the whole
         // turn, including the chest and collectible resets, is finished.
         iniciarCoroutine = null; 

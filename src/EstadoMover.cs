@@ -13,6 +13,9 @@ public class EstadoMover : IEstado
     public void EntrarEstado(MaquinaEstado robot)
     {
         Debug.Log("El robot ha entrado en el estado Mover.");
+        direccion = robot.direccion;
+        controladorTablero = robot.controladorTablero;
+        objetoActual = robot.objetoActual;
 
         // Calcular nuevos índices basados en la dirección
         robot.IniciarCorrutina(MoverPersonajeCorrutina(robot));

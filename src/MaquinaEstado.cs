@@ -8,6 +8,10 @@ public class MaquinaEstado : MonoBehaviour
     public List<EstadoRobot> estadoRobots;
 
     public bool bAux = false;
+    // Lo que EstadoMover mueve: la direccion, el tablero y la pieza
+    public ControladorMovimiento.DireccionMovimiento direccion;
+    public ControladorTablero controladorTablero;
+    public ControladorObjetos objetoActual;
 
     void Start()
     {
@@ -32,6 +36,10 @@ public class MaquinaEstado : MonoBehaviour
 
     public void IniciarMovimiento(ControladorMovimiento.DireccionMovimiento direccion, ControladorTablero tablero, ControladorObjetos objeto)
     {
+        this.direccion = direccion;
+        controladorTablero = tablero;
+        objetoActual = objeto;
+        CambiarEstado(new EstadoMover());
     }
 
     /// <summary>
