@@ -116,14 +116,12 @@ public class ControladorRobots : MonoBehaviour
         cInventario.ObjetosContenidos.RemoveAt(cInventario.ObjetosContenidos.IndexOf(gContenido));
         gContenido.SetActive(false);
         gContenido = null;
-        // With an empty inventory it returns before updating the UI, so the slots keep their old
-        // counts.
+        ActualizarInventarioUI();
         if (cInventario.ObjetosContenidos.Count <= 0) return;
         gContenido = cInventario.ObjetosContenidos[0];
         gContenido.SetActive(true);
         gContenido.transform.SetParent(gLugarObjeto.transform);
         gContenido.transform.position = gLugarObjeto.transform.position;
-        ActualizarInventarioUI();
 
     }
 

@@ -18,8 +18,8 @@ public class InstruccionMinar : InstruccionBase, IInteractuarConMaterial
         if (!casilla.gContenido.TryGetComponent(out ControladorRecolectables controladorRecolectable))
             yield break;
 
-        // Assumes the robot holds a tool; gHerramienta is dereferenced without a check.
-        if (robot.gHerramienta.GetComponent<ControladorObjetos>().materiales == controladorRecolectable.gHerramienta)
+        // Sin herramienta, o con otra, no se mina
+        if (robot.gHerramienta != null && robot.gHerramienta.GetComponent<ControladorObjetos>().materiales == controladorRecolectable.gHerramienta)
         {
             if (!robot.cMovimiento.controladorTurnos.controladorRecolectables.Contains(controladorRecolectable))
             {

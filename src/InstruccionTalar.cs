@@ -42,7 +42,7 @@ public class InstruccionTalar : InstruccionBase, IInteractuarConMaterial
         if (!casilla.gContenido.TryGetComponent( out ControladorRecolectables controladorRecolectable))
             yield break;
 
-        if (robot.gHerramienta.GetComponent<ControladorObjetos>().materiales == controladorRecolectable.gHerramienta)
+        if (robot.gHerramienta != null && robot.gHerramienta.GetComponent<ControladorObjetos>().materiales == controladorRecolectable.gHerramienta)
         {
             // Registers the collectable with the turn controller once, with no duplicates.
             if (!robot.cMovimiento.controladorTurnos.controladorRecolectables.Contains(controladorRecolectable))

@@ -58,9 +58,9 @@ public class InstruccionTomar : InstruccionBase, IInteractuarConMaterial
                         Debug.Log("No habia objeto en la mesa");
                     break;
                 case Materiales.Tipos.Cofre:
-                    // The check uses the chest's own material, not the material of the item inside
-                    // it.
-                    if (!robot.ComprobarInventario(casilla.gContenido.GetComponent<ControladorObjetos>().materiales)) break;
+                    // Se comprueba el material de lo que hay en el cofre, como en la mesa
+                    ControladorInventario cInventarioCofre = casilla.gContenido.GetComponent<ControladorInventario>();
+                    if (cInventarioCofre.ObjetosContenidos.Count == 0 || !robot.ComprobarInventario(cInventarioCofre.ObjetosContenidos[0].GetComponent<ControladorObjetos>().materiales)) break;
                     Debug.Log("En tomar COFRE");
                     if (casilla.gContenido.GetComponent<ControladorObjetos>() == null) yield break;
                     ControladorMesas cMesaCofre = casilla.gContenido.GetComponent<ControladorMesas>();
