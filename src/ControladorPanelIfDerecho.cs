@@ -20,9 +20,7 @@ public class ControladorPanelIfDerecho : MonoBehaviour
         AccionCondicional ac = buttonManager.aAccionesSelec.Find(ac => ac is AccionCondicional) as AccionCondicional;
         print("Esta es la cantidad de acciones si:" + ac.accionesSi.accionesBases.Count);
         print("Esta es la cantidad de acciones no:" + ac.accionesNo.accionesBases.Count);
-        // Placing the conditional took nothing from the robot, so it gets back the energy it had
-        // when the conditional was placed.
-        cMovimiento.cr.iCantEnergia = ac.iCantEnergiaRestante;
+        // Poner el if no le quito energia al robot, asi que su energia queda como esta
         cMovimiento.ActualizarEnergiaInfoPantalla(cMovimiento.cr.iCantEnergia);
         //Desactivar los botones
         DesactivarBotonesAccionIf(cMovimiento,buttonManager, ac);

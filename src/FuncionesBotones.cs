@@ -76,9 +76,10 @@ public class FuncionesBotones : MonoBehaviour
             {
                 ifDerecho.textoCasillaValor.text = condicional.condicion.materialEvaluar.name;
             }
-            // This assignment always overwrites the material name written just above, so the value
-            // box ends up showing bEvaluar.
-            ifDerecho.textoCasillaValor.text = condicional.condicion.bEvaluar.ToString();
+            else
+            {
+                ifDerecho.textoCasillaValor.text = condicional.condicion.bEvaluar.ToString();
+            }
             ifDerecho.funcionesBotones = this;
             controladorMovimiento.PulsarActivarBotones();
         }
@@ -105,7 +106,10 @@ public class FuncionesBotones : MonoBehaviour
             {
                 ifDerecho.textoCasillaValor.text = condicional.condicion.materialEvaluar.name;
             }
-            ifDerecho.textoCasillaValor.text = condicional.condicion.bEvaluar.ToString();
+            else
+            {
+                ifDerecho.textoCasillaValor.text = condicional.condicion.bEvaluar.ToString();
+            }
             ifDerecho.funcionesBotones = this;
             controladorMovimiento.PulsarActivarBotones();
         }
