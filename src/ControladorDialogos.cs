@@ -217,13 +217,15 @@ public class ControladorDialogos : MonoBehaviour
         SiguienteInstruccionesSecundarias();
         print("Se cerro el panel");
         ControladorEntrega controladorEntrega = FindAnyObjectByType<ControladorEntrega>();
-        yield return new WaitUntil(() => controladorEntrega.cumplioObjetivo);
+        // El objetivo cumplido pasa al siguiente al terminar la ejecucion (cumplioObjetivo ya vuelve
+        // a false), por eso se mira iObjetivo.
+        yield return new WaitUntil(() => controladorEntrega.iObjetivo > 0);
         ActivarInstruccionesSecundarias();
         SiguienteInstruccionesSecundarias();
 
-        // Waits for the objective flag to be cleared again, so the last hint stays visible until
-        // then.
-        yield return new WaitUntil(() => !controladorEntrega.cumplioObjetivo);
+        // La ultima pista queda visible hasta que se pasa del dialogo que se muestra ahora.
+        int dialogoMostrado = indiceDialogo;
+        yield return new WaitUntil(() => indiceDialogo != dialogoMostrado);
         DesactivarInstruccionesSecundarias();
 
 
@@ -609,6 +611,8 @@ public class ControladorDialogos : MonoBehaviour
         botonSiguiente.SetActive(false);
         yield return new UnityEngine.WaitUntil(() => cCondicional.coroutineSeleccionCondicion == null);
         print("Se termino condicionCondicional");
+        t.Restart(true);
+        t.Kill(false);
         // Both sides are compared as enum names, so only CasillaLibre lets the tutorial go on; any
         // other condition resets the selection and waits for a new pick.
         if (controladorMovimiento.controladorCondicional.condicion.ObtenerTipoCondicion().ToString() != CondicionCasilla.TipoCondicion.CasillaLibre.ToString())
@@ -621,13 +625,13 @@ public class ControladorDialogos : MonoBehaviour
             cCondicional.condicionConfigurador.DesactivarTodosLosInputs();
             cCondicional.SeleccionarCondicion();
             cCondicional.seleccionandoCondicion = false;
+            // Se vuelve a esperar la nueva eleccion
+            StartCoroutine(EsperarSacudirCondicionCondicional());
         }
         else
         {
             print("IGUUALDADDDDDDDDDDD");
             SiguienteDialogo();
-            t.Restart(true);
-            t.Kill(false);
         }
     }
 
@@ -642,6 +646,8 @@ public class ControladorDialogos : MonoBehaviour
         TMP_Dropdown dropdown = controladorMovimiento.controladorCondicional.condicionConfigurador.dropdownBoolean;
         // Obtenemos el texto actual en base al valor seleccionado
         string textoSeleccionado = dropdown.options[dropdown.value].text;
+        t.Restart(true);
+        t.Kill(false);
         // The check goes by the option's display text, so renaming the dropdown option from "True"
         // would make every answer count as wrong.
         if (textoSeleccionado != "True")
@@ -649,13 +655,13 @@ public class ControladorDialogos : MonoBehaviour
             print("No se selecciono TRUE");
             cCondicional.SeleccionarValor();
             cCondicional.seleccionandoValor = false;
+            // Se vuelve a esperar el nuevo valor
+            StartCoroutine(EsperarSacudirValor());
         }
         else
         {
             print("Se termino elegirValor");
             SiguienteDialogo();
-            t.Restart(true);
-            t.Kill(false);
         }
     }
     private void MostrarOpciones(List<string> opciones)

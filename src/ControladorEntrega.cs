@@ -102,7 +102,7 @@ public class ControladorEntrega : MonoBehaviour
         //Si no se cumplio no deja pasar
         if (!cumplioObjetivo)
         {
-            // Called when the dialogue ends; it does nothing until ComprobarObjetivo has set the
+            // Called at the end of every run; it does nothing until ComprobarObjetivo has set the
             // flag.
             return;
         }
