@@ -271,7 +271,7 @@ public class CondicionConfigurador : MonoBehaviour
             {
                 case CondicionMesas.TipoCondicion.Igual:
                 case CondicionMesas.TipoCondicion.Diferente:
-                    MostrarDropdownEnteros(); // Cantidad requerida o comparación
+                    MostrarDropdownMateriales(); // Material a comparar
                     break;
                 case CondicionMesas.TipoCondicion.ContieneMaterial:
                     MostrarDropdownMateriales(); // Selección de material

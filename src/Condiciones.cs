@@ -49,13 +49,11 @@ public class CondicionRecolectables : CondicionBase
                 // Returns bInteractuar directly; bEvaluar is not compared here.
                 return controladorRecolectables.bInteractuar;
             case TipoCondicion.VidaMenorQue:
-                // Vida comparisons use valorRequerido rather than the iEvaluar set by the number
-                // dropdown.
-                return controladorRecolectables.vida < valorRequerido;
+                return controladorRecolectables.vida < iEvaluar;
             case TipoCondicion.VidaMayorQue:
-                return controladorRecolectables.vida > valorRequerido;
+                return controladorRecolectables.vida > iEvaluar;
             case TipoCondicion.VidaIgualQue:
-                return controladorRecolectables.vida == valorRequerido;
+                return controladorRecolectables.vida == iEvaluar;
             default:
                 return false;
         }

@@ -184,6 +184,7 @@ public class ControladorCondicional : MonoBehaviour
         // This has to run before fb.accionBase is assigned, because accionCreada is set inside it.
         LlamarFuncionPorTipoAccion(DondeAgregar, cAcciones, cAcciones.controladorMovimiento.cr);
 
+        accionCreada.iCantEnergia = fb.accionBase.iCantEnergia; // El if/ciclo creado cuesta lo mismo que el de la paleta
         fb.accionBase = accionCreada;
         fb.condicionConfirmada = true; //Le asigna a el robot que ya se hizo la condición
 
