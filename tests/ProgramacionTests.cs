@@ -69,7 +69,7 @@ public class ProgramacionTests
         Partida p = Jugar(51, "clic Robot", "paleta 1", "paleta 4", "paleta 5", "programa 2");
 
         Assert.Equal("Arriba | Girar izq", Ver(p, "programa"));
-        Assert.Equal("Energía 17", Ver(p, "energía"));
+        Assert.Equal("Energía 18", Ver(p, "energía"));
         Assert.Equal(18, Robot(p).iCantEnergia);
         Assert.Empty(p.ExcepcionesNuevas());
     }
