@@ -20,8 +20,7 @@ public class AccionCiclo : AccionBase
     /// </summary>
     public void AgregarAccion(AccionBase accionAgregar, bool si)
     {
-        accionesSi.accionesBases.Add(accionAgregar);
-        accionesSi.iCantEnergiaRestante -= accionAgregar.iCantEnergia;
+        accionesSi.Agregar(accionAgregar);
     }
 
     public override IEnumerator Ejecutar(ControladorRobots robot)

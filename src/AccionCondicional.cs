@@ -22,9 +22,7 @@ public class AccionCondicional : AccionBase
     /// </summary>
     public void AgregarAccion(AccionBase accionAgregar, bool si)
     {
-        BloqueAcciones bloque = si ? accionesSi : accionesNo;
-        bloque.accionesBases.Add(accionAgregar);
-        bloque.iCantEnergiaRestante -= accionAgregar.iCantEnergia;
+        (si ? accionesSi : accionesNo).Agregar(accionAgregar);
     }
 
     public override IEnumerator Ejecutar(ControladorRobots robot)

@@ -9,4 +9,11 @@ public class BloqueAcciones
 {
     public List<AccionBase> accionesBases = new List<AccionBase>();
     public int iCantEnergiaRestante;
+
+    // Agrega la accion y descuenta su costo de la energia que le queda a la lista
+    public void Agregar(AccionBase accion)
+    {
+        accionesBases.Add(accion);
+        iCantEnergiaRestante -= accion.iCantEnergia;
+    }
 }
