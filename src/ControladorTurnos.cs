@@ -116,7 +116,7 @@ public class ControladorTurnos : MonoBehaviour
         controladorMovimiento.ActualizarEnergiaInfoPantalla(0);
         yield return null;
 
-        // A met objective leads on to the next one once the run is over.
+        // Un objetivo cumplido lleva al siguiente cuando termina la ejecucion.
         FindAnyObjectByType<ControladorEntrega>().AsignarDatosDeSiguienteObjetivo();
 
         // Cleared only at the very end, so IniciarMovimiento ignores new requests until the whole
