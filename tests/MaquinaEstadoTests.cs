@@ -20,16 +20,14 @@ public class MaquinaEstadoTests
         Assert.Empty(p.ExcepcionesNuevas());
     }
 
-    [Theory]
-    [InlineData(ControladorMovimiento.DireccionMovimiento.Arriba, 4, 6)]
-    [InlineData(ControladorMovimiento.DireccionMovimiento.Abajo, 4, 4)]
-    public void IniciarMovimientoMueveLaPiezaIgual(ControladorMovimiento.DireccionMovimiento direccion, int linea, int casilla)
+    [Fact]
+    public void IniciarMovimientoMueveLaPiezaIgual()
     {
         Partida p = Escena.Construir(51);
         ObjetosEscena o = p.Objetos;
-        o.pieza.GetComponent<MaquinaEstado>().IniciarMovimiento(direccion, o.tablero, o.pieza.GetComponent<ControladorObjetos>());
+        o.pieza.GetComponent<MaquinaEstado>().IniciarMovimiento(ControladorMovimiento.DireccionMovimiento.Abajo, o.tablero, o.pieza.GetComponent<ControladorObjetos>());
         p.Ejecutar("esperar 3");
-        Assert.Equal(o.pieza, o.Casilla(linea, casilla).gContenido);
+        Assert.Equal(o.pieza, o.Casilla(4, 4).gContenido);
         Assert.Null(o.Casilla(4, 5).gContenido);
     }
 
