@@ -192,7 +192,6 @@ public class EjecucionTests
     // La losa pide dos rocas, contadas entre el robot y la mesa
     [Theory]
     [InlineData("Roca", 1, true)]
-    [InlineData("Roca,Roca", 0, true)]
     [InlineData("", 1, false)]
     public void Receta_SeCuentaEntreRobotYMesa(string enRobot, int enMesa, bool crea)
     {

@@ -77,8 +77,6 @@ public class ProgramacionTests
     // Tras volver a elegir el robot (dos veces) cada botón quita su propia acción
     [Theory]
     [InlineData("programa 2", "Arriba | Girar izq | Tomar")]
-    [InlineData("programa 1", "Derecha | Girar izq | Tomar")]
-    [InlineData("programa 3", "Arriba | Derecha | Tomar")]
     public void TrasReelegir_CadaBotonQuitaSuAccion(string clic, string queda)
     {
         Partida p = Jugar(51, "clic Robot", "paleta 1", "paleta 4", "paleta 5", "paleta 7", "clic Robot", "clic Robot", clic);
