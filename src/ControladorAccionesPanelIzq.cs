@@ -389,7 +389,6 @@ public class ControladorAccionesPanelIzq : MonoBehaviour
     //Esta funcion es la que se encarga de asignar funciones iniciales a los botones en el panel de la derecha
     public bool AsignarBotonesPanelDer(ButtonManager bm, ControladorRobots CR)
     {
-
         print("Este es la cantidad de acciones que tengo en asignar botones: " + bm.aAccionesSelec.Count.ToString());
         print("Este objeto se esta evaluando: " + bm.name);
         // The resulting order in lgBotones and the content panel is: parent, then its Si children,
