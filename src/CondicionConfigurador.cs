@@ -85,6 +85,7 @@ public class CondicionConfigurador : MonoBehaviour
         {
             controladorCondicional.bEvaluar= false;
         }
+        controladorCondicional.materialEvaluar = null; // El valor es el booleano, no el material de un if anterior
         controladorCondicional.seleccionandoValor = true;
         // Indicar al controlador que ya tiene el valor
         controladorCondicional.coroutineSeleccionValor = null;

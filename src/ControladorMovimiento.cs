@@ -381,7 +381,10 @@ public class ControladorMovimiento : MonoBehaviour
                     animacionActual.Append(ObjetoCreado.transform.DOScale(localScaleObjeto,1f));
                     if (receta.material.tipos==Materiales.Tipos.Herramientas){
                         CrearHerramienta(controladorRobots,invetarioRobot,ObjetoCreado);
-                        
+                        // Lo que llevaba se gastó: lleva el siguiente objeto guardado, o nada
+                        controladorRobots.gContenido = invetarioRobot.ObjetosContenidos.Count > 0 ? invetarioRobot.ObjetosContenidos[0] : null;
+                        if(controladorRobots.gContenido!=null){ controladorRobots.gContenido.SetActive(true); invetarioRobot.AsignarPosicion(controladorRobots); }
+                        controladorRobots.ActualizarInventarioUI();
                     }else if(receta.material.tipos==Materiales.Tipos.Material){
                         print("Se creo un objeto material");
                         ControladorObjetos cObjetoCreado=ObjetoCreado.GetComponent<ControladorObjetos>();

@@ -147,6 +147,22 @@ public class EjecucionTests
         Assert.Empty(p.ExcepcionesNuevas());
     }
 
+    // Lleva el tablón que gasta el hacha: queda llevando la otra leña y la deja en la mesa
+    [Fact]
+    public void CrearHerramienta_ConLoQueLlevaYDespuesDejar()
+    {
+        Partida p = Nueva();
+        Robot(p).AgregarObjeto(Nuevo(p, "Tablon"));
+        Cargar(p, "Leña,Leña");
+        Correr(p, Repetir("Arriba", 4), "Derecha", "Derecha", Repetir("Arriba", 3), "Girar der", "Girar der", "Crear", "receta 2", "Dejar");
+        Assert.Equal("Hacha", Pantalla.Nombre(Robot(p).gHerramienta));
+        Assert.Equal("", Inventario(p));
+        Assert.Null(Robot(p).gContenido);
+        Assert.Equal("Leña", Pantalla.Nombre(p.Objetos.mesaCrear.GetComponent<ControladorMesas>().gObjetoContenido));
+        Assert.Null(p.Objetos.turnos.iniciarCoroutine);
+        Assert.Empty(p.ExcepcionesNuevas());
+    }
+
     [Fact]
     public void SegundoRobot_SeUneAlTurnoConSuPrograma()
     {

@@ -150,6 +150,19 @@ public class ProgramacionTests
         Assert.Empty(p.ExcepcionesNuevas());
     }
 
+    // El valor que se muestra es el del if: un material, o el booleano aunque un if anterior tuviera material
+    [Fact]
+    public void PanelIf_MuestraElValorDeSuCondicion()
+    {
+        Partida p = Jugar(51, "clic Robot", "paleta 11", "Objeto", "casilla 2 0", "elegir condicion 2", "elegir materiales 2", "Confirmar", "programa 1");
+        Assert.Equal("Roca", p.Objetos.panelIfDerecho.textoCasillaValor.text);
+        foreach (string c in new[] { "Eliminar", "paleta 11", "Objeto", "casilla 0 1", "elegir condicion 1", "elegir booleano 2", "Confirmar", "programa 1" }) p.Ejecutar(c);
+
+        Assert.Equal("CasillaLibre", p.Objetos.panelIfDerecho.textoCasillaCondicion.text);
+        Assert.Equal("False", p.Objetos.panelIfDerecho.textoCasillaValor.text);
+        Assert.Empty(p.ExcepcionesNuevas());
+    }
+
     // Poner el if no cobra al robot: al eliminarlo queda con la energía que tiene, también
     // si antes se quitó una acción del programa
     [Theory]
