@@ -46,8 +46,8 @@ public class CondicionRecolectables : CondicionBase
         switch (tipoCondicion)
         {
             case TipoCondicion.EstadoActual:
-                // Returns bInteractuar directly; bEvaluar is not compared here.
-                return controladorRecolectables.bInteractuar;
+                // Se compara con el valor elegido en el desplegable (True o False)
+                return controladorRecolectables.bInteractuar == bEvaluar;
             case TipoCondicion.VidaMenorQue:
                 return controladorRecolectables.vida < iEvaluar;
             case TipoCondicion.VidaMayorQue:
@@ -96,7 +96,7 @@ public class CondicionRobot : CondicionBase
             case TipoCondicion.InventarioLleno:
                 // Full means the number of entries from ListaMateriales reached
                 // iCantTiposVariables, regardless of how many units each entry holds.
-                return robotController.cInventario.ListaMateriales().Count >= robotController.iCantTiposVariables;
+                return (robotController.cInventario.ListaMateriales().Count >= robotController.iCantTiposVariables) == bEvaluar;
             default:
                 return false;
         }
@@ -245,11 +245,11 @@ public class CondicionMesas : CondicionBase
                 return inventario.ContarMaterial(materialEvaluar.objeto) > 0;
             case TipoCondicion.Vacía:
                 // Empty requires both no object on the table and no items in its inventory.
-                return mesa.gObjetoContenido == null && inventario.ObjetosContenidos.Count == 0;
+                return (mesa.gObjetoContenido == null && inventario.ObjetosContenidos.Count == 0) == bEvaluar;
 
             case TipoCondicion.Llena:
                 // Full looks only at the object on the table, not at the inventory.
-                return mesa.gObjetoContenido != null;
+                return (mesa.gObjetoContenido != null) == bEvaluar;
             default:
                 UnityEngine.Debug.LogError("Tipo de condición no reconocido.");
                 return false;

@@ -265,9 +265,8 @@ public class ControladorAccionesPanelIzq : MonoBehaviour
             }
             //Se devuelve el Else a la pool
             print(string.Format("nombre del boton else: {0}", accionCondicional.gBotonElse));
-            // The Else button is returned under botonAccion, even though it was taken as
-            // botonPanelDerechoCondHijo.
-            poolBotones.DevolverBoton(PoolBotones.TipoDeObjeto.botonAccion, accionCondicional.gBotonElse);
+            // El Else vuelve al pool de los botones padre, de donde se toma al crear y al redibujar el if
+            poolBotones.DevolverBoton(PoolBotones.TipoDeObjeto.botonPanelDerechoCondPadre, accionCondicional.gBotonElse);
             // Cleared so a later rebuild does not reuse the reference after it has gone back to
             // the pool.
             accionCondicional.gBotonElse = null;
@@ -476,7 +475,7 @@ public class ControladorAccionesPanelIzq : MonoBehaviour
                     lgBotones.Add(botonPanelDerechoHijo);
                 }
                 //Se agrega el boton del else
-                gObjetoElse = poolBotones.ObtenerBoton(PoolBotones.TipoDeObjeto.botonPanelDerechoCondHijo);
+                gObjetoElse = poolBotones.ObtenerBoton(PoolBotones.TipoDeObjeto.botonPanelDerechoCondPadre);
                 // The Else button gets a label only; it has no action and is not added to
                 // lgBotones.
                 gObjetoElse.GetComponent<FuncionesBotones>().buttonText.text = "Else";

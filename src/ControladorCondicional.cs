@@ -92,6 +92,9 @@ public class ControladorCondicional : MonoBehaviour
         seleccionandoObjeto = false;
         seleccionandoCondicion = false;
         seleccionandoValor = false;
+
+        // La condicion confirmada queda solo en la accion creada; aqui sigue una en blanco del mismo tipo
+        condicion = (CondicionBase)Activator.CreateInstance(condicion.GetType());
     }
 
 
@@ -309,6 +312,9 @@ public class ControladorCondicional : MonoBehaviour
             // The value inputs are only turned off when a value step was actually running.
             condicionConfigurador.DesactivarTodosLosInputs();
         }
+        // El objeto nuevo trae una condicion nueva: su condicion y su valor se eligen de nuevo
+        seleccionandoCondicion = false;
+        seleccionandoValor = false;
 
         // Guarda el color inicial del botón y su posición
         Color originalButtonColor = botonSeleccionarObjeto.GetComponent<Image>().color;
@@ -494,8 +500,11 @@ public class ControladorCondicional : MonoBehaviour
 
     public void SeleccionarCondicion()
     {
-        // Unlike SeleccionarObjeto, this does not check for a running coroutine, so each call
-        // starts another dropdown wait.
+        // Una espera anterior se detiene: el desplegable ahora solo le responde a la nueva
+        if (coroutineSeleccionCondicion != null)
+        {
+            StopCoroutine(coroutineSeleccionCondicion);
+        }
         coroutineSeleccionCondicion = StartCoroutine(ConfigurarCondicion(condicion));
     }
     public void SeleccionarValor()

@@ -287,11 +287,11 @@ public class ControladorDialogos : MonoBehaviour
                 }
                 break;
             case GestorDialogos.AccionEspecial.Terminar:
-                // Shows the last dialogue before the panel is hidden and the player gets back all
-                // buttons and the start button.
+                // Muestra el último diálogo y le devuelve al jugador todos los botones e Iniciar; el
+                // panel se oculta cuando se pasa de ese diálogo.
                 SiguienteDialogo(); // Salta al último dialogo
                 controladorMovimiento.PulsarActivarBotones();
-                DesactivarMenuDialogos();
+                StartCoroutine(EsperarPasarUltimoDialogo());
                 botonIniciar.SetActive(true);
                 Debug.Log("Diálogo finalizado, panel cerrado.");
 
@@ -495,6 +495,14 @@ public class ControladorDialogos : MonoBehaviour
         // of ending at once.
         cMesas.objetoCreado = null;
 
+    }
+    // Espera a que se pase del último diálogo con Siguiente para ocultar el panel; un diálogo de
+    // objetivo vuelve a un índice menor y no lo cierra
+    private IEnumerator EsperarPasarUltimoDialogo()
+    {
+        int dialogoMostrado = indiceDialogo;
+        yield return new WaitUntil(() => indiceDialogo > dialogoMostrado);
+        DesactivarMenuDialogos();
     }
     // Espera a que se apete el botón de nuevo robot
     public IEnumerator EsperarApretarClicNuevoRobot()

@@ -141,7 +141,7 @@ public class ControladorInventario : MonoBehaviour
     public Tween UsarMaterial(Materiales.Objetos tipo, Transform pInicial, Transform pFinal)
     {
         Tween tPrueba = null;
-        GameObject objetoMover = new GameObject();
+        GameObject objetoMover = null;
         for (int i = 0; i < ObjetosContenidos.Count; i++)
         {
             if (ObjetosContenidos[i].GetComponent<ControladorObjetos>().materiales.objeto == tipo)

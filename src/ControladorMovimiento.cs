@@ -350,6 +350,7 @@ public class ControladorMovimiento : MonoBehaviour
                     print("No habia recursos");
                     animacionActual.Append(invetarioMesa.transform.DOShakeRotation(1,90,10,90,true,ShakeRandomnessMode.Full));
                     yield return animacionActual.WaitForCompletion();     
+                    GestorAnimacionActual(); // La secuencia terminada ya no toma tweens: una nueva para lo que sigue
                 }if(ComprobarMateriales(receta,invetarioRobot,invetarioMesa)){
 
                     ControladorMesas cMesas=controladorObjMesa.GetComponent<ControladorMesas>();

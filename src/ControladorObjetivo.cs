@@ -23,13 +23,15 @@ public class ControladorObjetivo : MonoBehaviour
 
     /// <summary>
     /// Replaces all slot images with iMaxObj fresh ones. Destroy is deferred to end of frame, so
-    /// the final GetComponentsInChildren can still return the old images too.
+    /// the old images are taken out of gCantidades first and the final GetComponentsInChildren
+    /// returns only the new ones.
     /// </summary>
     public void AgregarImagenesMat(){
         imagenesCantidades=gCantidades.GetComponentsInChildren<Image>();
 
         foreach (var img in imagenesCantidades)
         {
+            img.transform.SetParent(transform); // se saca de las cantidades porque Destroy es al final del frame
             Destroy(img.gameObject); //destruye los gameObjects de imagen para instancias
         }
         imagenesCantidades = new Image[0]; //resetea la variable de imageCantidades

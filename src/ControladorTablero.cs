@@ -91,6 +91,8 @@ public class ControladorTablero : MonoBehaviour
         {
             print("Espacio Libre");
             //Animación del objeto que se coloca
+            // Un objeto que todavia crece de una colocacion anterior termina de crecer antes de tomar su tamaño
+            objColocar.transform.DOKill(true);
             Vector3 escalaOriginal = objColocar.transform.localScale;
             // Starts from zero scale so the tween grows the object back to its stored size over
             // one second; OnKill restores that size if the tween is killed early.

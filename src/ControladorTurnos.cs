@@ -28,25 +28,28 @@ public class ControladorTurnos : MonoBehaviour
     public IEnumerator IniciarMovimientoCorrutina()
     {
         controladorMovimiento.PulsarDesactivarBotones();
-        controladorMovimiento.cr.gFlecha.SetActive(false);
+        // Sin un robot elegido (Iniciar antes de tocar uno) no hay flecha ni panel que devolver
+        controladorMovimiento.cr?.gFlecha.SetActive(false);
 
         // Returns the right-panel buttons for the currently displayed robot before the controller
         // switches to the first robot in the list.
-        controladorMovimiento.cr.cAcciones.DevolverBotonesAccionesPanelDer(controladorMovimiento.cr);
+        controladorMovimiento.cr?.cAcciones.DevolverBotonesAccionesPanelDer(controladorMovimiento.cr);
 
-        // Indexes objsMover before the count check below, so an empty list throws here. The yields
-        // that follow only wait one frame and do not end the turn.
+        // Sin objetos que mover el turno termina aqui; espera un cuadro para que IniciarMovimiento
+        // ya tenga guardada esta corrutina cuando se limpia
+        if (objsMover.Count <= 0)
+        {
+            yield return null;
+            iniciarCoroutine = null;
+            controladorMovimiento.PulsarActivarBotones();
+            yield break;
+        }
         ControladorRobots cr = objsMover[0].GetComponent<ControladorRobots>();
         controladorMovimiento.cr = cr;
         buttonManager = cr.buttonManager;
         if (buttonManager.aAccionesSelec.Count <= 0)
         {
             yield return null;
-        }
-        if (objsMover.Count <= 0)
-        {
-            yield return null;
-
         }
 
         print("Se inicio el turno");

@@ -16,6 +16,7 @@ public class ControladorTurnos1 : MonoBehaviour
     public List<ControladorPalanca> controladorPalancas;
     public List<CondicionBase> condicionBases;
     public int indCondiciones;
+    public Coroutine iniciarCoroutine;
     // Start is called before the first frame update
     void Start()
     {
@@ -26,20 +27,21 @@ public class ControladorTurnos1 : MonoBehaviour
 
     public IEnumerator IniciarMovimientoCorrutina()
     {
-        controladorMovimiento.cr.gFlecha.SetActive(false);
+        controladorMovimiento.cr?.gFlecha.SetActive(false);
 
-        // Reads objsMover[0] before the empty check, so an empty list throws; the checks only
-        // delay by one frame.
+        // Sin objetos que mover el turno termina aqui; espera un cuadro para que IniciarMovimiento
+        // ya tenga guardada esta corrutina cuando se limpia
+        if (objsMover.Count <= 0)
+        {
+            yield return null;
+            iniciarCoroutine = null;
+            yield break;
+        }
         ControladorRobots cr = objsMover[0].GetComponent<ControladorRobots>();
         buttonManager = cr.buttonManager;
         if (buttonManager.aAccionesSelec.Count <= 0)
         {
             yield return null;
-        }
-        if (objsMover.Count <= 0)
-        {
-            yield return null;
-
         }
 
         print("Se inicio el turno");
@@ -130,13 +132,16 @@ public class ControladorTurnos1 : MonoBehaviour
         }
         controladorMovimiento.ActualizarEnergiaInfoPantalla(0);
         yield return null;
+        iniciarCoroutine = null;
 
     }
     public void IniciarMovimiento()
     {
-        // There is no guard here, so each call starts another coroutine running alongside the ones
-        // already going.
-        StartCoroutine(IniciarMovimientoCorrutina());
+        // Como en ControladorTurnos, no empieza otro turno mientras uno sigue corriendo
+        if (iniciarCoroutine == null)
+        {
+            iniciarCoroutine = StartCoroutine(IniciarMovimientoCorrutina());
+        }
     }
     /// <summary>
     /// Arriba has no entry here, although the string dispatch above handles it.

@@ -362,7 +362,7 @@ public class FuncionesBotones : MonoBehaviour
                 // The sibling index places the button right after the loop header and its existing
                 // "yes" children. Example: loop at index 2 with 3 children after adding gives
                 // index 5.
-                nuevoBoton.transform.SetSiblingIndex(funcionesBotones.buttonManager.aAccionesSelec.IndexOf(accionCiclo) + accionCiclo.accionesSi.accionesBases.Count); // Mueve el botón al final
+                nuevoBoton.transform.SetSiblingIndex(accionCiclo.gBoton.transform.GetSiblingIndex() + accionCiclo.accionesSi.accionesBases.Count); // Mueve el botón al final
 
                 controladorMovimiento.ActualizarEnergiaInfoPantalla(accionCiclo.accionesSi.iCantEnergiaRestante);
             }
@@ -383,14 +383,14 @@ public class FuncionesBotones : MonoBehaviour
             print("Esta es la cantidad de acciones en si: " + accionCondicional.accionesSi.accionesBases.Count.ToString());
             // AgregarAccion already ran, so Count includes the new action. Example: If at index 1
             // with 2 yes-actions puts the button at index 3, just before Else.
-            newButton.transform.SetSiblingIndex(fb.buttonManager.aAccionesSelec.IndexOf(accionCondicional) + accionCondicional.accionesSi.accionesBases.Count); // Mueve el botón al final
+            newButton.transform.SetSiblingIndex(accionCondicional.gBoton.transform.GetSiblingIndex() + accionCondicional.accionesSi.accionesBases.Count); // Mueve el botón al final
 
             controladorMovimiento.ActualizarEnergiaInfoPantalla(accionCondicional.accionesSi.iCantEnergiaRestante);
         }
         else
         {
             print("En AgregarAccionToAccionCondicional FALSE");
-            int indiceIf = fb.buttonManager.aAccionesSelec.IndexOf(accionCondicional);
+            int indiceIf = accionCondicional.gBoton.transform.GetSiblingIndex();
             // The +1 skips the Else button. Example: If at 1, 2 yes and 1 no action gives 1 + 2 +
             // 1 + 1 = 5, the end of the else block.
             int cantidadAListaBotones = accionCondicional.accionesSi.accionesBases.Count + 1 + accionCondicional.accionesNo.accionesBases.Count;
@@ -424,9 +424,10 @@ public class FuncionesBotones : MonoBehaviour
             var button = nuevoBoton.GetComponent<Button>();
             print(button.name);
             button.onClick.RemoveAllListeners();
+            // El menu es el de la accion de este boton, no el del boton de la paleta
             button.onClick.AddListener(() =>
             {
-                ActivarMenuBotonCondPadre();
+                nuevoBoton.GetComponent<FuncionesBotones>().ActivarMenuBotonCondPadre();
             });
         }
         else if (accionBase.accion == AccionBase.Acciones.Ciclo)
@@ -439,7 +440,7 @@ public class FuncionesBotones : MonoBehaviour
             button.onClick.RemoveAllListeners();
             button.onClick.AddListener(() =>
             {
-                ActivarMenuBotonCondPadre();
+                nuevoBoton.GetComponent<FuncionesBotones>().ActivarMenuBotonCondPadre();
             });
            
         }
@@ -574,7 +575,7 @@ public class FuncionesBotones : MonoBehaviour
         button.onClick.RemoveAllListeners();
         button.onClick.AddListener(() =>
         {
-            ActivarMenuBotonCondPadre();
+            funcionesBotonesElse.ActivarMenuBotonCondPadre();
         });
         paneldato.accionCondicional.gBotonElse = nuevoBotonElse;
         funcionesBotonesElse.buttonText.text = "Else";

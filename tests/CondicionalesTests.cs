@@ -36,8 +36,11 @@ public class CondicionalesTests
         Assert.True(p.Objetos.panelCondicion.activeSelf);
         Assert.Equal("", Programa(p));
 
-        p.Ejecutar("elegir enteros 3");
-        p.Ejecutar("Confirmar");
+        // Otro objeto trae otra condición: sin elegirla de nuevo (y su valor) Confirmar tampoco pasa
+        foreach (string c in new[] { "elegir enteros 3", "Objeto", "clic Robot", "Confirmar" }) p.Ejecutar(c);
+        Assert.True(p.Objetos.panelCondicion.activeSelf);
+
+        foreach (string c in new[] { "elegir condicion 1", "elegir enteros 3", "Confirmar" }) p.Ejecutar(c);
         Assert.Equal("if|Else", Programa(p));
         Assert.Equal("Energía 19", p.Objetos.textoEnergia.text); // el if cuesta 1 de la lista Si
         foreach (string c in new[] { "paleta 1", "paleta 1", "No", "paleta 4" }) p.Ejecutar(c);
@@ -66,12 +69,33 @@ public class CondicionalesTests
     [InlineData("clic Mesa", 2, "materiales Leña", "0,1")] // Diferente
     [InlineData("clic CajaVerde", 3, "booleano 1", "0,1")] // Vacía
     [InlineData("clic Mesa", 5, "booleano 1", "1,0")]      // Llena
+    // Con False en el desplegable, lo contrario
+    [InlineData("clic Robot", 3, "booleano 2", "0,1")]     // InventarioLleno
+    [InlineData("clic Arbol", 1, "booleano 2", "0,1")]     // EstadoActual: el árbol no está para interactuar
+    [InlineData("clic CajaVerde", 3, "booleano 2", "1,0")] // Vacía
+    [InlineData("clic Mesa", 5, "booleano 2", "0,1")]      // Llena
     public void Si_AlEjecutarCorreLaRamaDeSuCondicion(string objeto, int condicion, string valor, string lugar)
     {
         Partida p = Programar("if", objeto, condicion, valor);
         Assert.Equal("if|Arriba|Else|Derecha", Programa(p));
         p.Ejecutar("Iniciar");
         Assert.Equal(lugar, Lugar(p));
+        Assert.Empty(p.ExcepcionesNuevas());
+    }
+
+    // Un if después de un ciclo: sus hijos van bajo el if, no entre los del ciclo, y elegir una
+    // condición antes del objeto no cambia la del ciclo
+    [Fact]
+    public void SiDespuesDeUnCiclo_SusHijosVanBajoElSiYElCicloGuardaSuCondicion()
+    {
+        Partida p = Programar("while", "clic Robot", 1, "enteros 5");
+        foreach (string c in new[] { "paleta 11", "Condición", "elegir condicion 2", "Objeto", "clic Robot", "elegir condicion 1",
+                                     "elegir enteros 2", "Confirmar", "paleta 3", "No", "paleta 5" })
+            p.Ejecutar(c);
+
+        Assert.Equal("while|Arriba|Derecha|if|Izquierda|Else|Girar izq", Programa(p));
+        AccionCiclo ciclo = p.Objetos.robot.GetComponent<ButtonManager>().aAccionesSelec.OfType<AccionCiclo>().Single();
+        Assert.Equal(CondicionRobot.TipoCondicion.EnergiaSuficiente, ciclo.condicion.ObtenerTipoCondicion());
         Assert.Empty(p.ExcepcionesNuevas());
     }
 

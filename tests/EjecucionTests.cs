@@ -45,6 +45,18 @@ public class EjecucionTests
     private static readonly string[] Talar = new[] { "Derecha" }.Concat(Repetir("Arriba", 5))
         .Concat(new[] { "Girar der", "Talar", "Minar", "Izquierda", "Arriba", "Girar der" }).Concat(Repetir("Talar", 3)).ToArray();
 
+    // Iniciar antes de tocar un robot también corre el turno y deja los botones encendidos
+    [Fact]
+    public void IniciarSinRobotElegido_TerminaElTurno()
+    {
+        Partida p = Nueva();
+        p.Ejecutar("Iniciar");
+        Assert.Null(p.Objetos.turnos.iniciarCoroutine);
+        Correr(p, "Arriba");
+        EnCasilla(p, 0, 1, p.Objetos.robot);
+        Assert.Empty(p.ExcepcionesNuevas());
+    }
+
     [Fact]
     public void Iniciar_CorreElProgramaYTerminaElTurno()
     {

@@ -102,6 +102,17 @@ public class ProgramacionTests
         Assert.Empty(p.ExcepcionesNuevas());
     }
 
+    // Los hijos de un ciclo también: tras volver a elegir el robot cada uno quita su propia acción
+    [Fact]
+    public void TrasReelegir_CadaHijoDelCicloQuitaSuAccion()
+    {
+        Partida p = Jugar(51, "clic Robot", "paleta 12", "while", "Confirmar", "Objeto", "tablero 0 0", "elegir condicion 1",
+            "elegir enteros 2", "Confirmar", "paleta 1", "paleta 2", "paleta 3", "clic Robot", "programa 2");
+
+        Assert.Equal("while |     Abajo |     Izquierda", Ver(p, "programa"));
+        Assert.Empty(p.ExcepcionesNuevas());
+    }
+
     [Fact]
     public void Crear_ConRecetaSeAgregaYCancelarNoAgregaNada()
     {

@@ -40,6 +40,7 @@ public class TutorialTests
 
         Jugar(p, HastaTerminar);
         Assert.Empty(p.ExcepcionesNuevas());
+        p.Ejecutar("Siguiente"); // el último diálogo se cierra con Siguiente
         Assert.Equal("Fin del tutorial.", o.dialogos.textoDialogo.text);
         Assert.False(o.panelDialogo.activeSelf);
         Assert.True(o.botonIniciar.activeSelf);

@@ -25,6 +25,15 @@ namespace DG.Tweening
 
         internal static void Remove(Tween t) => tweens.Remove(t);
 
+        // The running tweens of this target (not those inside a sequence) end, completing first if asked.
+        internal static int Kill(Object target, bool complete)
+        {
+            int n = 0;
+            foreach (Tween t in tweens.ToArray())
+                if (t.parent == null && !t.killed && t.Target == target) { t.Kill(complete); n++; }
+            return n;
+        }
+
         void Update()
         {
             foreach (Tween t in tweens.ToArray())

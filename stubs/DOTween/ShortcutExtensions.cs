@@ -9,6 +9,8 @@ namespace DG.Tweening
 {
     public static class ShortcutExtensions
     {
+        public static int DOKill(this Component target, bool complete = false) => DOTweenComponent.Kill(target, complete);
+
         public static Tweener DOMove(this Transform t, Vector3 endValue, float duration, bool snapping = false)
         {
             Vector3 start = default;

@@ -32,6 +32,7 @@ namespace DG.Tweening
         internal abstract float LoopDuration { get; }
         internal float FullDuration => loops < 0 ? float.PositiveInfinity : LoopDuration * loops;
 
+        internal virtual UnityEngine.Object Target => null;
         internal virtual bool TargetLost => false;
         internal virtual void Begin() { }
         internal abstract void Render(float time);
@@ -102,6 +103,7 @@ namespace DG.Tweening
         }
 
         internal override float LoopDuration => duration;
+        internal override UnityEngine.Object Target => target;
         internal override bool TargetLost => target == null;
         internal override void Begin() => capture();
 
