@@ -115,8 +115,7 @@ public class CondicionRobot : CondicionBase
     {
         if (tipoCondicion is TipoCondicion)
         {
-            TipoCondicion tipoCondicionEnum = (TipoCondicion)tipoCondicion;
-            this.tipoCondicion = tipoCondicionEnum;
+            this.tipoCondicion = (TipoCondicion)tipoCondicion;
             
         }
         else
@@ -188,8 +187,7 @@ public class CondicionCasilla : CondicionBase
     {
         if (tipoCondicion is TipoCondicion)
         {
-            TipoCondicion tipoCondicionEnum = (TipoCondicion)tipoCondicion;
-            this.tipoCondicion = tipoCondicionEnum;
+            this.tipoCondicion = (TipoCondicion)tipoCondicion;
 
         }
         else
@@ -269,8 +267,7 @@ public class CondicionMesas : CondicionBase
     {
         if (tipoCondicion is TipoCondicion)
         {
-            TipoCondicion tipoCondicionEnum = (TipoCondicion)tipoCondicion;
-            this.tipoCondicion = tipoCondicionEnum;
+            this.tipoCondicion = (TipoCondicion)tipoCondicion;
         }
         else
         {

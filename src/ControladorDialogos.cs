@@ -131,7 +131,6 @@ public class ControladorDialogos : MonoBehaviour
     public IEnumerator EsperarClicBotonIniciar()
     {
         ControladorTurnos controladorTurnos = FindAnyObjectByType<ControladorTurnos>();
-        ButtonManager bm = robotPrefab.GetComponent<ButtonManager>();
         // A non-null iniciarCoroutine means the run of actions has started; null again means it
         // has finished.
         yield return new WaitUntil(() => controladorTurnos.iniciarCoroutine != null);

@@ -151,7 +151,7 @@ public class ControladorInventario : MonoBehaviour
                 objetoMover.SetActive(true);
                 objetoMover.transform.position = pInicial.position;
                 tPrueba = objetoMover.transform.DOMove(pFinal.position, 1).OnComplete(() => { objetoMover.SetActive(false); });
-                print("Este es el tween de usarMaterial: " + tPrueba as string);
+                print("Este es el tween de usarMaterial: " + tPrueba);
                 // Removal comes after the tween is set up, because the lambda keeps its own
                 // reference to the object.
                 ObjetosContenidos.RemoveAt(i);

@@ -326,7 +326,7 @@ public class FuncionesBotones : MonoBehaviour
         nuevoBoton.transform.SetParent(buttonManager.contentPanel, false);
         // 0.7 is the child-button scale, smaller than the 1.0 of plain actions and the 0.8 of If,
         // Else and loop headers, so nesting is visible.
-        nuevoBoton.transform.localScale = new Vector3((float)0.7, (float)0.7, (float)0.7);
+        nuevoBoton.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
 
         FuncionesBotones funcionesBotones = nuevoBoton.GetComponent<FuncionesBotones>();
         funcionesBotones.buttonManager = buttonManager;
@@ -354,7 +354,7 @@ public class FuncionesBotones : MonoBehaviour
         }else if (accionCiclo != null)
         {
             nuevoBoton.name = accionBase.sAccion + " while";
-            nuevoBoton.transform.localScale = new Vector3((float)0.7, (float)0.7, (float)0.7);
+            nuevoBoton.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
             accionCiclo.AgregarAccion(auxAccion, agregarSiNo);
             print(funcionesBotones.buttonManager.aAccionesSelec.IndexOf(accionCiclo) + accionCiclo.accionesSi.accionesBases.Count - 1);
             if (funcionesBotones.agregarSiNo)
@@ -466,7 +466,7 @@ public class FuncionesBotones : MonoBehaviour
 
             nuevoBoton = poolBotones.ObtenerBoton(auxAccion.poolTipoObjeto);
 
-            nuevoBoton.transform.localScale = new Vector3((float)0.7, (float)0.7, (float)0.7);
+            nuevoBoton.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
 
         }
 
@@ -526,7 +526,7 @@ public class FuncionesBotones : MonoBehaviour
     private void CrearBotonCicloPanelDerecho(GameObject nuevoBoton, AccionBase auxAccion, FuncionesBotones fb)
     {
         print("Aqui es donde se genera los botones del panel de la derecha PARA EL CICLO");
-        nuevoBoton.transform.localScale = new Vector3((float)0.8, (float)0.8, (float)0.8);
+        nuevoBoton.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
 
         ControladorPanelCondicionalDerecho paneldato = FindAnyObjectByType<ControladorPanelCondicionalDerecho>();
         print("Era una accion Condicional, se prenderan los botones");
@@ -551,7 +551,7 @@ public class FuncionesBotones : MonoBehaviour
     private void CrearBotonesIfElsePanelDerecho(GameObject nuevoBoton, AccionBase auxAccion, FuncionesBotones fb)
     {
         print("Aqui es donde se genera los botones del panel de la derecha para la condicion IF");
-        nuevoBoton.transform.localScale = new Vector3((float)0.8, (float)0.8, (float)0.8);
+        nuevoBoton.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
         ControladorPanelCondicionalDerecho paneldato = FindAnyObjectByType<ControladorPanelCondicionalDerecho>();
         print("Era una accion Condicional, se prenderan los botones");
         paneldato.accionCiclo = null;
@@ -568,7 +568,7 @@ public class FuncionesBotones : MonoBehaviour
         nuevoBotonElse.transform.SetParent(buttonManager.contentPanel, false);
         accionCondicional.gBotonElse = nuevoBotonElse;
         FuncionesBotones funcionesBotonesElse = nuevoBotonElse.GetComponent<FuncionesBotones>();
-        nuevoBotonElse.transform.localScale = new Vector3((float)0.8, (float)0.8, (float)0.8);
+        nuevoBotonElse.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
         funcionesBotonesElse.accionBase = paneldato.accionCondicional;
         var button = nuevoBotonElse.GetComponent<Button>();
         print(button.name);

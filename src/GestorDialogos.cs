@@ -20,8 +20,7 @@ public class GestorDialogos : MonoBehaviour
     public Dictionary<string, Dialogo> dialogos = new Dictionary<string, Dialogo>();
     void Start()
     {
-        string archivo = "dialogos";
-        CargarDialogos(archivo);
+        CargarDialogos("dialogos");
     }
 
     public void CargarDialogos(string nombreArchivo)

@@ -9,9 +9,8 @@ public class InstruccionCrear : IInteractuarConMaterial
     public IEnumerator Ejecutar(ControladorRobots robot, ControladorCasilla casilla, Recetas receta)
     {
         Debug.Log("En CREAR");
-        var cControladorMovimiento = robot.cMovimiento;
         ControladorObjetos cObjetosRobot = robot.GetComponent<ControladorObjetos>();
         // Awaited so crafting finishes before the next instruction.
-        yield return cControladorMovimiento.CrearObjetoCorrutina(cObjetosRobot, ControladorMovimiento.Instruccion.Crear, receta);
+        yield return robot.cMovimiento.CrearObjetoCorrutina(cObjetosRobot, ControladorMovimiento.Instruccion.Crear, receta);
     }
 }
