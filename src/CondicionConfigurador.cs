@@ -195,18 +195,18 @@ public class CondicionConfigurador : MonoBehaviour
     {
         return () =>
         {
-            var result = ((CondicionRecolectables)condicion).tipoCondicion;
+            var tipoCondicion = ((CondicionRecolectables)condicion).tipoCondicion;
 
             // Only EstadoActual uses the yes/no input; the three Vida comparisons use the number
             // dropdown and any other value leaves every input hidden.
-            switch (result)
+            switch (tipoCondicion)
             {
                 case CondicionRecolectables.TipoCondicion.EstadoActual:
                     MostrarDropdownBoolean(); // Mostrar dropdown de booleanos
                     break;
                 default:
                     // Casos que requieren dropdown de enteros
-                    switch (result)
+                    switch (tipoCondicion)
                     {
                         case CondicionRecolectables.TipoCondicion.VidaMenorQue:
                         case CondicionRecolectables.TipoCondicion.VidaMayorQue:

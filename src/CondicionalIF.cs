@@ -54,9 +54,9 @@ public class CondicionalIF : MonoBehaviour
     /// <summary>
     /// Indexes 0 to 2 pick Leña, Roca or Metal; any other value falls back to Leña.
     /// </summary>
-    public void CambiarMaterial(int materiales)
+    public void CambiarMaterial(int indiceMaterial)
     {
-        switch (materiales)
+        switch (indiceMaterial)
         {
             case 0:
                 materialSeleccionado = Materiales.Objetos.Leña;

@@ -125,7 +125,7 @@ public class ControladorAccionesPanelIzq : MonoBehaviour
     }
 
     //Esta funcion instancia los botones del panel izquierdo
-    public void InstanciarBotonesPanelIzq(ButtonManager bm, ControladorRobots CR)
+    public void InstanciarBotonesPanelIzq(ButtonManager bm, ControladorRobots cr)
     {
         //Se limpia la lista de botones izq.
         funcionesBotones.Clear();
@@ -163,7 +163,7 @@ public class ControladorAccionesPanelIzq : MonoBehaviour
     }
 
     //Esta funcion les asigna los valores necesarios para funcionar a los botones del panel izquierdo
-    public void AsignarBotonesPanelIzq(ButtonManager bm, ControladorRobots CR)
+    public void AsignarBotonesPanelIzq(ButtonManager bm, ControladorRobots cr)
     {
         //Del panel izq se agregan las acciones al panel
         for (int i = 0; i < funcionesBotones.Count; i++)
@@ -172,7 +172,7 @@ public class ControladorAccionesPanelIzq : MonoBehaviour
             // robot and click handler.
             int j = i;
             funcionesBotones[j].buttonManager = bm;
-            funcionesBotones[j].controladorRobots = CR;
+            funcionesBotones[j].controladorRobots = cr;
             // Clearing the conditional and the loop here means clicks add to the main sequence.
             funcionesBotones[j].accionCondicional = null;
             funcionesBotones[j].accionCiclo = null;
@@ -205,7 +205,7 @@ public class ControladorAccionesPanelIzq : MonoBehaviour
     }
 
     //Esta funcion regresa los botones del panel de la derecha
-    public bool DevolverBotonesAccionesPanelDer(ControladorRobots CR)
+    public bool DevolverBotonesAccionesPanelDer(ControladorRobots cr)
     {
         //Se guarda cantidad de acciones
         int cantElementosLista = buttonManager.aAccionesSelec.Count;
@@ -214,9 +214,9 @@ public class ControladorAccionesPanelIzq : MonoBehaviour
         print("Este es el bm de devolver: " + buttonManager.name);
         print("Cantidad: " + cantElementosLista.ToString());
         //Se llama a la funcion que devuelve los botones
-        DevolverBotones(CR, cantElementosLista);
+        DevolverBotones(cr, cantElementosLista);
         //Se limpia la lista
-        CR.cAcciones.lgBotones.Clear();
+        cr.cAcciones.lgBotones.Clear();
         return true;
     }
 
@@ -224,14 +224,14 @@ public class ControladorAccionesPanelIzq : MonoBehaviour
     /// Walks the previous robot's actions, not lgBotones, because each action keeps its own button
     /// in gBoton and its pool type.
     /// </summary>
-    private void DevolverBotones(ControladorRobots CR, int cant)
+    private void DevolverBotones(ControladorRobots cr, int cant)
     {
         //Recorre la cantidad de acciones que se tenian en el boton manager
         for (int i = 0; i < cant; i++)
         {
             // An empty lgBotones means nothing was drawn for this robot, so returning avoids
             // giving buttons back to the pool twice.
-            if (CR.cAcciones.lgBotones.Count <= 0)
+            if (cr.cAcciones.lgBotones.Count <= 0)
             {
                 print("No se tenian botones a la derecha");
                 return;
@@ -373,20 +373,20 @@ public class ControladorAccionesPanelIzq : MonoBehaviour
     }
 
     //Funcion para asignarFb
-    public void AsignarFb(AccionBase aBase, FuncionesBotones fBotones, ButtonManager bm1, ControladorRobots CR1, GameObject objGuardar)
+    public void AsignarFb(AccionBase aBase, FuncionesBotones fBotones, ButtonManager bm, ControladorRobots cr, GameObject objGuardar)
     {
         //Se le asigna los valores al boton en funcionesBotones
         fBotones.accionBase = aBase;
         // The action object itself is stored, not a copy, so gBoton on the robot's saved action
         // now points to this pooled button.
         fBotones.accionBase.gBoton = objGuardar;
-        fBotones.buttonManager = bm1;
-        fBotones.controladorRobots = CR1;
+        fBotones.buttonManager = bm;
+        fBotones.controladorRobots = cr;
         fBotones.buttonText.text = fBotones.accionBase.sAccion;
     }
 
     //Esta funcion es la que se encarga de asignar funciones iniciales a los botones en el panel de la derecha
-    public bool AsignarBotonesPanelDer(ButtonManager bm, ControladorRobots CR)
+    public bool AsignarBotonesPanelDer(ButtonManager bm, ControladorRobots cr)
     {
         print("Este es la cantidad de acciones que tengo en asignar botones: " + bm.aAccionesSelec.Count.ToString());
         print("Este objeto se esta evaluando: " + bm.name);
@@ -404,7 +404,7 @@ public class ControladorAccionesPanelIzq : MonoBehaviour
                                                                                          //Se le asigna  el script funcionesBotones para asignarle los valores
             FuncionesBotones fbBotonAccion = botonPanelDerechoPadre.GetComponent<FuncionesBotones>();
             //Se le asignan las variables correspondientes
-            AsignarFb(bm.aAccionesSelec[j], fbBotonAccion, bm, CR, botonPanelDerechoPadre);
+            AsignarFb(bm.aAccionesSelec[j], fbBotonAccion, bm, cr, botonPanelDerechoPadre);
             //Se agrega todo al panelDerecho
             fbBotonAccion.button.onClick.RemoveAllListeners();
             fbBotonAccion.button.onClick.AddListener(() =>
@@ -426,14 +426,14 @@ public class ControladorAccionesPanelIzq : MonoBehaviour
                 foreach (var accB in ac.accionesSi.accionesBases)
                 {
                     //Se devuelve la accion correspondiente
-                    GameObject po = poolBotones.ObtenerBoton(PoolBotones.TipoDeObjeto.botonPanelDerechoCondHijo);
+                    GameObject botonPanelDerechoHijo = poolBotones.ObtenerBoton(PoolBotones.TipoDeObjeto.botonPanelDerechoCondHijo);
                     //Se le asigna al padre para que se visualice adecuadamente
-                    po.transform.SetParent(bm.contentPanel.transform, false);
+                    botonPanelDerechoHijo.transform.SetParent(bm.contentPanel.transform, false);
                     //Se le cambia su tamaño para identificar que estan adentro del condicional
-                    po.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
-                    FuncionesBotones fbAccionCondicional = po.GetComponent<FuncionesBotones>();
+                    botonPanelDerechoHijo.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
+                    FuncionesBotones fbAccionCondicional = botonPanelDerechoHijo.GetComponent<FuncionesBotones>();
                     //Se le asignan las funciones necesarias al boton de la accion condicinal
-                    AsignarFb(accB, fbAccionCondicional, bm, CR, po);
+                    AsignarFb(accB, fbAccionCondicional, bm, cr, botonPanelDerechoHijo);
                     fbAccionCondicional.accionCiclo = ac;
                     fbAccionCondicional.button.onClick.RemoveAllListeners();
                     fbAccionCondicional.button.onClick.AddListener(() =>
@@ -441,7 +441,7 @@ public class ControladorAccionesPanelIzq : MonoBehaviour
                         // Each body button uses the child removal instead of EliminarBoton.
                         fbAccionCondicional.EliminarBotonCondHijo();
                     });
-                    lgBotones.Add(po);
+                    lgBotones.Add(botonPanelDerechoHijo);
                 }//Si no, continua con las acciones "normales" del robot
             }
             else if (fbBotonAccion.accionBase.accion == AccionBase.Acciones.Si)
@@ -462,7 +462,7 @@ public class ControladorAccionesPanelIzq : MonoBehaviour
                     botonPanelDerechoHijo.transform.SetParent(bm.contentPanel.transform, false);
                     //Se le asignan las funciones necesarias al boton de la accion condicinal
                     FuncionesBotones fbAccionCondicional = botonPanelDerechoHijo.GetComponent<FuncionesBotones>();
-                    AsignarFb(ac.accionesSi.accionesBases[k], fbAccionCondicional, bm, CR, botonPanelDerechoHijo);
+                    AsignarFb(ac.accionesSi.accionesBases[k], fbAccionCondicional, bm, cr, botonPanelDerechoHijo);
                     fbAccionCondicional.accionCondicional = ac;
                     //Se le cambia su tamaño para identificar que estan adentro del condicional
                     botonPanelDerechoHijo.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
@@ -493,7 +493,7 @@ public class ControladorAccionesPanelIzq : MonoBehaviour
                     FuncionesBotones fbAccionCondicional = botonPanelDerechoHijo.GetComponent<FuncionesBotones>();
                     //Se le cambia su tamaño para identificar que estan adentro del condicional
                     botonPanelDerechoHijo.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
-                    AsignarFb(ac.accionesNo.accionesBases[k], fbAccionCondicional, bm, CR, botonPanelDerechoHijo);
+                    AsignarFb(ac.accionesNo.accionesBases[k], fbAccionCondicional, bm, cr, botonPanelDerechoHijo);
                     fbAccionCondicional.accionCondicional = ac;
                     fbAccionCondicional.button.onClick.RemoveAllListeners();
                     //Se le asigna una funcion

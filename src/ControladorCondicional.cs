@@ -150,9 +150,9 @@ public class ControladorCondicional : MonoBehaviour
     }
 
     /// <summary>
-    /// Corrutina que fuerza al usuario a que seleccione los distintos desplegables del panel condicional (if) y lanza funciones dependiendo del "DondeAgregar"
+    /// Corrutina que fuerza al usuario a que seleccione los distintos desplegables del panel condicional (if) y lanza funciones dependiendo del "tipoBucle"
     /// </summary>
-    public IEnumerator CondicionalIFCorrutina(FuncionesBotones fb, string DondeAgregar)
+    public IEnumerator CondicionalIFCorrutina(FuncionesBotones fb, string tipoBucle)
     {
         panelMenuCondicion.SetActive(true); // activa el panel condicional (if)
         print("En corrutina de if");
@@ -185,7 +185,7 @@ public class ControladorCondicional : MonoBehaviour
         cAcciones.bAgregarSiNo = true;
         cAcciones.controladorMovimiento.cr.bDondeAgregarSiNo = true;
         // This has to run before fb.accionBase is assigned, because accionCreada is set inside it.
-        LlamarFuncionPorTipoAccion(DondeAgregar, cAcciones, cAcciones.controladorMovimiento.cr);
+        LlamarFuncionPorTipoAccion(tipoBucle, cAcciones, cAcciones.controladorMovimiento.cr);
 
         accionCreada.iCantEnergia = fb.accionBase.iCantEnergia; // El if/ciclo creado cuesta lo mismo que el de la paleta
         fb.accionBase = accionCreada;
@@ -217,29 +217,29 @@ public class ControladorCondicional : MonoBehaviour
     }
 
     /// <summary>
-    /// Según el información de "dondeAgregar", se crea un if/while/for y se le asigna las acciones a los botones de el panel derecho izquierdo y de abajo
+    /// Según el información de "tipoBucle", se crea un if/while/for y se le asigna las acciones a los botones de el panel derecho izquierdo y de abajo
     /// </summary>
-    private void LlamarFuncionPorTipoAccion(string DondeAgregar, ControladorAccionesPanelIzq cAcciones, ControladorRobots cr)
+    private void LlamarFuncionPorTipoAccion(string tipoBucle, ControladorAccionesPanelIzq cAcciones, ControladorRobots cr)
     {
 
-        print("Se intento hacer un " + DondeAgregar);
+        print("Se intento hacer un " + tipoBucle);
         // Only "if", "while" and "for" build an action. Any other string creates nothing, and
         // accionCreada keeps its previous value.
-        if (DondeAgregar == "if")
+        if (tipoBucle == "if")
         {
             accionCondicionalEnEdicion = ScriptableObject.CreateInstance<AccionCondicional>();
 
-            AsignarDatosAccion(accionCondicionalEnEdicion, DondeAgregar, Acciones.Si);
+            AsignarDatosAccion(accionCondicionalEnEdicion, tipoBucle, Acciones.Si);
 
             accionCondicionalEnEdicion.condicion = condicion;
             accionCreada = accionCondicionalEnEdicion;
             cAcciones.AsignarFuncionClicBotonesIzqCondicional(accionCondicionalEnEdicion, cr);
         }
-        else if (DondeAgregar == "while" || DondeAgregar == "for")
+        else if (tipoBucle == "while" || tipoBucle == "for")
         {
             accionCicloEnEdicion = ScriptableObject.CreateInstance<AccionCiclo>();
 
-            AsignarDatosAccion(accionCicloEnEdicion, DondeAgregar, Acciones.Ciclo);
+            AsignarDatosAccion(accionCicloEnEdicion, tipoBucle, Acciones.Ciclo);
 
             accionCicloEnEdicion.condicion = condicion;
             accionCreada = accionCicloEnEdicion;
@@ -251,10 +251,10 @@ public class ControladorCondicional : MonoBehaviour
     /// Esta función es para cuando se crea un if/while/for, se le asigna un poolObjeto y un sAccion a la accion que se crea luego de aceptar la condicion,
     /// esto es para luego saber que tipo de poolObjeto crear cuando se esta editando la instruccion
     /// </summary>
-    private void AsignarDatosAccion(AccionBase accionModificar, string DondeAgregar, AccionBase.Acciones tipoAccion)
+    private void AsignarDatosAccion(AccionBase accionModificar, string tipoBucle, AccionBase.Acciones tipoAccion)
     {
         accionModificar.accion = tipoAccion;
-        accionModificar.sAccion = DondeAgregar;
+        accionModificar.sAccion = tipoBucle;
         // Both if and loop actions use the same parent button type for the right panel.
         accionModificar.poolTipoObjeto = PoolBotones.TipoDeObjeto.botonPanelDerechoCondPadre;
     }
@@ -318,7 +318,7 @@ public class ControladorCondicional : MonoBehaviour
 
         // Guarda el color inicial del botón y su posición
         Color originalButtonColor = botonSeleccionarObjeto.GetComponent<Image>().color;
-        Vector3 positionInicial = botonSeleccionarObjeto.transform.localPosition;
+        Vector3 posicionInicial = botonSeleccionarObjeto.transform.localPosition;
 
         // Cambia el color del botón a amarillo
         botonSeleccionarObjeto.GetComponent<Image>().color = Color.yellow;
@@ -328,10 +328,10 @@ public class ControladorCondicional : MonoBehaviour
         var botonShake = botonSeleccionarObjeto.transform.DOShakePosition(1f, 10f, 10).SetLoops(-1);
 
 
-        bool bwhile = true;
+        bool bEsperandoObjeto = true;
 
         // Espera hasta que el usuario haga clic en un objeto válido
-        while (bwhile)
+        while (bEsperandoObjeto)
         {
             // A click only counts on a frame where the ray hits a collider; clicks on empty space
             // are ignored and the loop keeps waiting.
@@ -341,7 +341,7 @@ public class ControladorCondicional : MonoBehaviour
                 {
                     GameObject clickedObject = hit.collider.gameObject;
 
-                    bwhile = false;
+                    bEsperandoObjeto = false;
 
                     // The tag alone decides which condition type is created. Every accepted branch
                     // replaces condicion with a new instance, dropping any earlier configuration.
@@ -391,7 +391,7 @@ public class ControladorCondicional : MonoBehaviour
                     {
                         // Clicking an untagged or unknown object keeps the loop running, so the
                         // user has to pick a supported object.
-                        bwhile = true;
+                        bEsperandoObjeto = true;
                         print("Objeto no válido seleccionado.");
                     }
                 }
@@ -405,7 +405,7 @@ public class ControladorCondicional : MonoBehaviour
 
         botonShake.Kill();
 
-        botonSeleccionarObjeto.transform.localPosition = positionInicial;
+        botonSeleccionarObjeto.transform.localPosition = posicionInicial;
 
         botonSeleccionarObjeto.GetComponent<Image>().color = originalButtonColor;
 
@@ -444,11 +444,11 @@ public class ControladorCondicional : MonoBehaviour
         else
         {
             print("No habia renderer");
-            Renderer rendtemporal = condicion.gSeleccionado.GetComponentInChildren<Renderer>();
+            Renderer rendererHijo = condicion.gSeleccionado.GetComponentInChildren<Renderer>();
             
-            if (rendtemporal != null)
+            if (rendererHijo != null)
             {
-                rendtemporal.material.color = colorCambiar;
+                rendererHijo.material.color = colorCambiar;
             }
         }
             

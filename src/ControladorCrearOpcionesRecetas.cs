@@ -7,10 +7,10 @@ public class ControladorCrearOpcionesRecetas : MonoBehaviour
 {
 	public void LimpiarObjetos()
 	{
-		foreach (GameObject gameObject in this.creaciones)
+		foreach (GameObject gCreacion in this.creaciones)
 		{
 			// Destroy is deferred to frame end.
-			UnityEngine.Object.Destroy(gameObject);
+			UnityEngine.Object.Destroy(gCreacion);
 		}
 		this.creaciones.Clear();
 	}
@@ -22,15 +22,15 @@ public class ControladorCrearOpcionesRecetas : MonoBehaviour
 		this.LimpiarObjetos();
 		for (int i = 0; i < this.recetas.Count; i++)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.prefabsOpcionesCreacion, this.contentOpciones.transform);
-			this.creaciones.Add(gameObject);
-			ControladorOpcionCreacion component = gameObject.GetComponent<ControladorOpcionCreacion>();
-			component.recetaObjeto = this.recetas[i];
-			component.materialesObjetos = this.recetas[i].material;
-			component.materialSprite = this.recetas[i].recetaSprite;
+			GameObject gCreacion = UnityEngine.Object.Instantiate<GameObject>(this.prefabsOpcionesCreacion, this.contentOpciones.transform);
+			this.creaciones.Add(gCreacion);
+			ControladorOpcionCreacion cOpcionCreacion = gCreacion.GetComponent<ControladorOpcionCreacion>();
+			cOpcionCreacion.recetaObjeto = this.recetas[i];
+			cOpcionCreacion.materialesObjetos = this.recetas[i].material;
+			cOpcionCreacion.materialSprite = this.recetas[i].recetaSprite;
 			// Clears any listeners on the instantiated prefab's button, so no click action is
 			// carried over from it.
-			gameObject.GetComponent<Button>().onClick.RemoveAllListeners();
+			gCreacion.GetComponent<Button>().onClick.RemoveAllListeners();
 		}
 	}
 

@@ -510,12 +510,12 @@ public class ControladorDialogos : MonoBehaviour
         botonSiguiente.SetActive(false);
         GameObject nuevoRobot = Instantiate(preRobot);
         ControladorRobots crNuevoRobot = nuevoRobot.GetComponent<ControladorRobots>();
-        ControladorObjetos c = nuevoRobot.GetComponent<ControladorObjetos>();
+        ControladorObjetos cObjetosNuevoRobot = nuevoRobot.GetComponent<ControladorObjetos>();
         crNuevoRobot.CambiarColor(Color.red);
         controladorMovimiento.PulsarDesactivarBotones();
         // The new robot is added to the turn controller so it acts when the actions run, next to
         // robot1.
-        controladorMovimiento.controladorTurnos.AgregarOtroObjetoMover(c);
+        controladorMovimiento.controladorTurnos.AgregarOtroObjetoMover(cObjetosNuevoRobot);
         Tween t = controladorTablero.AsignarObjetoCasilla(nuevoRobot, new Vector2(6, 0));
         // The robot buttons stay off until the new robot has reached tile (6, 0), so it cannot be
         // clicked while it is still moving.

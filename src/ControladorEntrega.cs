@@ -54,16 +54,16 @@ public class ControladorEntrega : MonoBehaviour
         for (int i = 0; i < objetivos[iObjetivo].materialesNecesarios.Count; i++)
         {
             //Se instancia un objeto objetivo
-            ControladorObjetivo CO = Instantiate(preObjetivo, panelObjetivos.transform).GetComponent<ControladorObjetivo>();
+            ControladorObjetivo cObjetivo = Instantiate(preObjetivo, panelObjetivos.transform).GetComponent<ControladorObjetivo>();
 
             //Se asignan los valores correspondientes
-            CO.materialesObjetos = objetivos[iObjetivo].materialesNecesarios[i].material; //Se asigna el material requerido
+            cObjetivo.materialesObjetos = objetivos[iObjetivo].materialesNecesarios[i].material; //Se asigna el material requerido
             // Every row shares the same Objetivo asset, and iMaxObj holds that row's required
             // count.
-            CO.objetivo = objetivos[iObjetivo];         //Se le asigna el objetivo requerido  
-            CO.iMaxObj = objetivos[iObjetivo].materialesNecesarios[i].cantidadRequerida;
-            CO.AgregarImagenesMat();
-            materiales.Add(CO.materialesObjetos);
+            cObjetivo.objetivo = objetivos[iObjetivo];         //Se le asigna el objetivo requerido  
+            cObjetivo.iMaxObj = objetivos[iObjetivo].materialesNecesarios[i].cantidadRequerida;
+            cObjetivo.AgregarImagenesMat();
+            materiales.Add(cObjetivo.materialesObjetos);
         }
         textoObjetivo.text = "(" + (iObjetivo + 1).ToString() + "/5) Objetivo:";
         // Read again so the array holds only the new rows, since the old ones were detached above.
@@ -109,7 +109,7 @@ public class ControladorEntrega : MonoBehaviour
         // Reset first so a second call does not advance two stages.
         cumplioObjetivo = false;
         // Las casas se cambian de acuerdo al objetivo
-        InstarciarCasa();
+        InstanciarCasa();
         //Se le asigna el objetivo en el que estaba para generar bien la recompensa
         GameObject.FindAnyObjectByType<ControladorRecompensa>().objetivoActual = objetivos[iObjetivo];
         // Nothing limits this index, so objetivos must contain an entry beyond the last stage that
@@ -131,7 +131,7 @@ public class ControladorEntrega : MonoBehaviour
 
     }
     //Este metodo se encarga de instanciar la casa correspondiente
-    private void InstarciarCasa()
+    private void InstanciarCasa()
     {
         // Only stages 0 to 2 change the house, and procesoCasas needs at least three prefabs.
         if (iObjetivo <= 2) //Si el objetivo esta entre 0 y 2

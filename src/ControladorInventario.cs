@@ -56,13 +56,13 @@ public class ControladorInventario : MonoBehaviour
         Tween tween = null;
         if (cMesas.gObjetoContenido != null)
         {
-            tween = cMesas.gObjetoContenido.transform.DOScale(Vector3.zero, 1).OnComplete(() => DesativarObjeto(cMesas));
+            tween = cMesas.gObjetoContenido.transform.DOScale(Vector3.zero, 1).OnComplete(() => DesactivarObjeto(cMesas));
         }
         ObjetosContenidos.Clear();
         return tween;
     }
 
-    private static void DesativarObjeto(ControladorMesas cMesas)
+    private static void DesactivarObjeto(ControladorMesas cMesas)
     {
         cMesas.gObjetoContenido.SetActive(false);
         cMesas.gObjetoContenido = null;
@@ -140,7 +140,7 @@ public class ControladorInventario : MonoBehaviour
     /// </summary>
     public Tween UsarMaterial(Materiales.Objetos tipo, Transform pInicial, Transform pFinal)
     {
-        Tween tPrueba = null;
+        Tween tween = null;
         GameObject objetoMover = null;
         for (int i = 0; i < ObjetosContenidos.Count; i++)
         {
@@ -150,16 +150,16 @@ public class ControladorInventario : MonoBehaviour
                 print("Se elimino este material: " + tipo.ToString());
                 objetoMover.SetActive(true);
                 objetoMover.transform.position = pInicial.position;
-                tPrueba = objetoMover.transform.DOMove(pFinal.position, 1).OnComplete(() => { objetoMover.SetActive(false); });
-                print("Este es el tween de usarMaterial: " + tPrueba);
+                tween = objetoMover.transform.DOMove(pFinal.position, 1).OnComplete(() => { objetoMover.SetActive(false); });
+                print("Este es el tween de usarMaterial: " + tween);
                 // Removal comes after the tween is set up, because the lambda keeps its own
                 // reference to the object.
                 ObjetosContenidos.RemoveAt(i);
-                return tPrueba;
+                return tween;
 
             }
         }
-        return tPrueba;
+        return tween;
     }
 
     /// <summary>

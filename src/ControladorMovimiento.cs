@@ -260,7 +260,7 @@ public class ControladorMovimiento : MonoBehaviour
         }
         yield return null;
     }
-    public IEnumerator CondicionalIFCorrutina(ControladorObjetos objActua,Instruccion instruccion,Recetas receta){
+    public IEnumerator CondicionalIFCorrutina(ControladorObjetos objActual,Instruccion instruccion,Recetas receta){
         yield return null;
     }
     #region CREAR
@@ -269,19 +269,19 @@ public class ControladorMovimiento : MonoBehaviour
     /// Crafts a recipe at the table in front of the robot, from the facing direction. Robot and
     /// table inventories are pooled.
     /// </summary>
-    public IEnumerator CrearObjetoCorrutina(ControladorObjetos objActua,Instruccion instruccion,Recetas receta){ // Solo esta echo para que funcione son las mesasa
+    public IEnumerator CrearObjetoCorrutina(ControladorObjetos objActual,Instruccion instruccion,Recetas receta){ // Solo esta echo para que funcione son las mesasa
         print("En crear 1.");
         GestorAnimacionActual();
-        var controladorRobots=objActua.GetComponent<ControladorRobots>();
-        if(!ComprobarObjeto(objActua)){
+        var controladorRobots=objActual.GetComponent<ControladorRobots>();
+        if(!ComprobarObjeto(objActual)){
             yield break;
         }
 
         // aca calcula la direccion de la mesa y en donde esta situada en X y en Y
         int offset=0; // seggun las direcciones asigna el calculo que se le suma a la direccion de imesa en el X y en el Y
-        int AsignarXMesa;
-        int AsignarYMesa;
-        ControladorCasilla cAnterior= controladorTablero.llinea[objActua.indiceLinea].lCasillas[objActua.indiceCasilla]; //traer las casilla de la instruccion
+        int indiceCasillaMesa;
+        int indiceLineaMesa;
+        ControladorCasilla cAnterior= controladorTablero.llinea[objActual.indiceLinea].lCasillas[objActual.indiceCasilla]; //traer las casilla de la instruccion
         // Table offsets differ from desplazamientos: Arriba adds 1 to the cell index, Abajo
         // subtracts 1, Derecha and Izquierda change the line index by 1 and -1. Each case checks
         // only the bound its offset can cross.
@@ -289,11 +289,11 @@ public class ControladorMovimiento : MonoBehaviour
             {
                 case ControladorMovimiento.DireccionMovimiento.Arriba: // si el robot se mueve hacia arriba:
                     offset=1;
-                    AsignarXMesa = objActua.indiceCasilla + offset;
-                    AsignarYMesa = objActua.indiceLinea;
+                    indiceCasillaMesa = objActual.indiceCasilla + offset;
+                    indiceLineaMesa = objActual.indiceLinea;
 
 
-                    if (AsignarXMesa >= controladorTablero.llinea[objActua.indiceLinea].lCasillas.Count )
+                    if (indiceCasillaMesa >= controladorTablero.llinea[objActual.indiceLinea].lCasillas.Count )
                     {
                         yield break;
 
@@ -301,10 +301,10 @@ public class ControladorMovimiento : MonoBehaviour
                     break; 
                 case ControladorMovimiento.DireccionMovimiento.Izquierda:
                     offset=-1;
-                    AsignarXMesa = objActua.indiceCasilla;
-                    AsignarYMesa = objActua.indiceLinea + offset;
+                    indiceCasillaMesa = objActual.indiceCasilla;
+                    indiceLineaMesa = objActual.indiceLinea + offset;
 
-                    if (AsignarYMesa < 0 )
+                    if (indiceLineaMesa < 0 )
                     {
                         yield break;
 
@@ -312,10 +312,10 @@ public class ControladorMovimiento : MonoBehaviour
                     break;  
                 case ControladorMovimiento.DireccionMovimiento.Derecha:
                     offset=1;
-                    AsignarXMesa = objActua.indiceCasilla;
-                    AsignarYMesa = objActua.indiceLinea + offset;
+                    indiceCasillaMesa = objActual.indiceCasilla;
+                    indiceLineaMesa = objActual.indiceLinea + offset;
 
-                    if (AsignarYMesa >= controladorTablero.llinea.Count )
+                    if (indiceLineaMesa >= controladorTablero.llinea.Count )
                     {
                         yield break;
 
@@ -323,10 +323,10 @@ public class ControladorMovimiento : MonoBehaviour
                     break;
                 case ControladorMovimiento.DireccionMovimiento.Abajo:
                     offset=-1;
-                    AsignarXMesa = objActua.indiceCasilla + offset;
-                    AsignarYMesa = objActua.indiceLinea;
+                    indiceCasillaMesa = objActual.indiceCasilla + offset;
+                    indiceLineaMesa = objActual.indiceLinea;
 
-                    if (AsignarXMesa < 0 )
+                    if (indiceCasillaMesa < 0 )
                     {
                         yield break;
                     }
@@ -337,21 +337,21 @@ public class ControladorMovimiento : MonoBehaviour
                 
             }
         print("En crear 2");
-        cAnterior=controladorTablero.llinea[AsignarYMesa].lCasillas[AsignarXMesa];
+        cAnterior=controladorTablero.llinea[indiceLineaMesa].lCasillas[indiceCasillaMesa];
         if (cAnterior.gContenido!=null){
             print("Si habia un objeto en la casilla siguiente");
             ControladorObjetos controladorObjMesa=cAnterior.gContenido.GetComponent<ControladorObjetos>();
             if(controladorObjMesa.materiales.tipos==Materiales.Tipos.Mesas){
-                ControladorInventario invetarioRobot = controladorRobots.GetComponent<ControladorInventario>();
-                ControladorInventario invetarioMesa = controladorObjMesa.GetComponent<ControladorInventario>();
+                ControladorInventario inventarioRobot = controladorRobots.GetComponent<ControladorInventario>();
+                ControladorInventario inventarioMesa = controladorObjMesa.GetComponent<ControladorInventario>();
                 // Only a quick count test: a shake plays, but without a yield break,
                 // ComprobarMateriales still runs next and decides.
-                if((invetarioRobot.ObjetosContenidos.Count+invetarioMesa.ObjetosContenidos.Count) < receta.lObjetos.Count){
+                if((inventarioRobot.ObjetosContenidos.Count+inventarioMesa.ObjetosContenidos.Count) < receta.lObjetos.Count){
                     print("No habia recursos");
-                    animacionActual.Append(invetarioMesa.transform.DOShakeRotation(1,90,10,90,true,ShakeRandomnessMode.Full));
+                    animacionActual.Append(inventarioMesa.transform.DOShakeRotation(1,90,10,90,true,ShakeRandomnessMode.Full));
                     yield return animacionActual.WaitForCompletion();     
                     GestorAnimacionActual(); // La secuencia terminada ya no toma tweens: una nueva para lo que sigue
-                }if(ComprobarMateriales(receta,invetarioRobot,invetarioMesa)){
+                }if(ComprobarMateriales(receta,inventarioRobot,inventarioMesa)){
 
                     ControladorMesas cMesas=controladorObjMesa.GetComponent<ControladorMesas>();
                     // An object already on the table is animated to world Y 0.1 first, and the
@@ -362,7 +362,7 @@ public class ControladorMovimiento : MonoBehaviour
                         GestorAnimacionActual();
                     }
                     print("Materiales suficientes, creando objeto...");
-                    List<Tween> cTweens= UsarMateriales(receta,invetarioRobot,invetarioMesa);
+                    List<Tween> cTweens= UsarMateriales(receta,inventarioRobot,inventarioMesa);
                     print("ESte es el largo del tweens: "+cTweens.Count);
                     if(cTweens!=null){
                         for (int i =0; i<cTweens.Count;i++){
@@ -375,20 +375,20 @@ public class ControladorMovimiento : MonoBehaviour
                     GestorAnimacionActual();
                     // The result is spawned at the table and scaled up from zero to its prefab
                     // scale.
-                    GameObject ObjetoCreado=Instantiate(receta.resultadoPrefab);
-                    ObjetoCreado.transform.position=invetarioMesa.GetComponent<ControladorMesas>().gLugar.transform.position;
-                    Vector3 localScaleObjeto=ObjetoCreado.transform.localScale;
-                    ObjetoCreado.transform.localScale=Vector3.zero;
-                    animacionActual.Append(ObjetoCreado.transform.DOScale(localScaleObjeto,1f));
+                    GameObject gObjetoCreado=Instantiate(receta.resultadoPrefab);
+                    gObjetoCreado.transform.position=inventarioMesa.GetComponent<ControladorMesas>().gLugar.transform.position;
+                    Vector3 localScaleObjeto=gObjetoCreado.transform.localScale;
+                    gObjetoCreado.transform.localScale=Vector3.zero;
+                    animacionActual.Append(gObjetoCreado.transform.DOScale(localScaleObjeto,1f));
                     if (receta.material.tipos==Materiales.Tipos.Herramientas){
-                        CrearHerramienta(controladorRobots,invetarioRobot,ObjetoCreado);
+                        CrearHerramienta(controladorRobots,inventarioRobot,gObjetoCreado);
                         // Lo que llevaba se gastó: lleva el siguiente objeto guardado, o nada
-                        controladorRobots.gContenido = invetarioRobot.ObjetosContenidos.Count > 0 ? invetarioRobot.ObjetosContenidos[0] : null;
-                        if(controladorRobots.gContenido!=null){ controladorRobots.gContenido.SetActive(true); invetarioRobot.AsignarPosicion(controladorRobots); }
+                        controladorRobots.gContenido = inventarioRobot.ObjetosContenidos.Count > 0 ? inventarioRobot.ObjetosContenidos[0] : null;
+                        if(controladorRobots.gContenido!=null){ controladorRobots.gContenido.SetActive(true); inventarioRobot.AsignarPosicion(controladorRobots); }
                         controladorRobots.ActualizarInventarioUI();
                     }else if(receta.material.tipos==Materiales.Tipos.Material){
                         print("Se creo un objeto material");
-                        ControladorObjetos cObjetoCreado=ObjetoCreado.GetComponent<ControladorObjetos>();
+                        ControladorObjetos cObjetoCreado=gObjetoCreado.GetComponent<ControladorObjetos>();
                         ControladorInventario cInventario= controladorRobots.cInventario;
                         cInventario.ListaMateriales();
                         print("Comprobar");
@@ -402,19 +402,19 @@ public class ControladorMovimiento : MonoBehaviour
                             controladorRobots.gContenido=cInventario.ObjetosContenidos[0];
                             controladorRobots.gContenido.SetActive(true);
                             cInventario.AsignarPosicion(controladorRobots);
-                            yield return AsignarObjetoMesa(cMesas,ObjetoCreado);
+                            yield return AsignarObjetoMesa(cMesas,gObjetoCreado);
                             yield break;
                         }
                         print("Esta es la mesa; "+cMesas);
                         cMesas.objetoCreado=cObjetoCreado.materiales;
                         print("El robot tenia espacio para agregar el objeto creado.");
-                        animacionActual.Append(controladorRobots.AgregarObjeto(ObjetoCreado).OnComplete(() => { 
+                        animacionActual.Append(controladorRobots.AgregarObjeto(gObjetoCreado).OnComplete(() => { 
                             controladorRobots.ActualizarInventarioUI();
                         }));
                     }
                     yield return animacionActual.WaitForCompletion();   
                 }else{
-                    animacionActual.Join(invetarioMesa.transform.DOShakeScale(1, 1, 10, 90f, true, ShakeRandomnessMode.Full));
+                    animacionActual.Join(inventarioMesa.transform.DOShakeScale(1, 1, 10, 90f, true, ShakeRandomnessMode.Full));
                     print("No se tienen los materiales suficientes para la receta.");
                     yield return animacionActual.WaitForCompletion();
                 }
@@ -434,10 +434,10 @@ public class ControladorMovimiento : MonoBehaviour
     /// A robot already holding a tool gets the new one hidden in its inventory; otherwise it is
     /// mounted at the tool slot.
     /// </summary>
-    private static void CrearHerramienta(ControladorRobots controladorRobots, ControladorInventario invetarioRobot,GameObject obj)
+    private static void CrearHerramienta(ControladorRobots controladorRobots, ControladorInventario inventarioRobot,GameObject obj)
     {
         if(controladorRobots.gHerramienta!=null){
-            invetarioRobot.ObjetosContenidos.Add(obj);
+            inventarioRobot.ObjetosContenidos.Add(obj);
             obj.SetActive(false);
             return;
         }
@@ -507,17 +507,17 @@ public class ControladorMovimiento : MonoBehaviour
 /// Runs a material instruction on the cell the robot faces, using desplazamientos with the robot's
 /// current facing.
 /// </summary>
-public IEnumerator InteractuarPersonajeCorrutina(ControladorObjetos objActua,Instruccion instruccion,Recetas receta){
+public IEnumerator InteractuarPersonajeCorrutina(ControladorObjetos objActual,Instruccion instruccion,Recetas receta){
 
-        var controladorRobots=objActua.GetComponent<ControladorRobots>();
-        print("Interactuar Personaje: "+objActua.name);
-        if(!ComprobarObjeto(objActua)){
+        var controladorRobots=objActual.GetComponent<ControladorRobots>();
+        print("Interactuar Personaje: "+objActual.name);
+        if(!ComprobarObjeto(objActual)){
             yield break;
         }
         // Confirma si ta en una casilla valida donde hay un gObjeto en esa misma casilla
         // Verifica si el indice casilla y linea son < 0; > cantLinea
 
-        ControladorCasilla cAnterior=controladorTablero.llinea[objActua.indiceLinea].lCasillas[objActua.indiceCasilla];
+        ControladorCasilla cAnterior=controladorTablero.llinea[objActual.indiceLinea].lCasillas[objActual.indiceCasilla];
         print(cAnterior.gContenido);
         if(cAnterior.gContenido == null){
             yield break;
@@ -528,8 +528,8 @@ public IEnumerator InteractuarPersonajeCorrutina(ControladorObjetos objActua,Ins
             yield break;
         }
         
-        int nuevoIndiceLinea=objActua.indiceLinea+desplazamiento.yOffset;
-        int nuevoIndiceCasilla=objActua.indiceCasilla+desplazamiento.xOffset;
+        int nuevoIndiceLinea=objActual.indiceLinea+desplazamiento.yOffset;
+        int nuevoIndiceCasilla=objActual.indiceCasilla+desplazamiento.xOffset;
 
         // Verificar limites
         if(!VerificarLimites(nuevoIndiceLinea,nuevoIndiceCasilla)){
@@ -570,12 +570,12 @@ public IEnumerator InteractuarPersonajeCorrutina(ControladorObjetos objActua,Ins
 
     // FUNCIONES QUE CAMBIAN POSICIONES Y ROTACIONES CON DOTWEENING
     public IEnumerator MoverPersonajeTransform(GameObject objMover,Transform posicionFinal){   
-        float Velocidad=objMover.GetComponent<ControladorObjetos>().materiales.velocidad;
+        float velocidad=objMover.GetComponent<ControladorObjetos>().materiales.velocidad;
         // Stops within 0.1 units without snapping, so the object can end slightly short of the
         // target.
         while (Vector3.Distance(objMover.transform.position, posicionFinal.position) > 0.1f)
         {
-            objMover.transform.position = Vector3.MoveTowards(objMover.transform.position, posicionFinal.position, Velocidad * Time.deltaTime);
+            objMover.transform.position = Vector3.MoveTowards(objMover.transform.position, posicionFinal.position, velocidad * Time.deltaTime);
             yield return null;
         }
     }   

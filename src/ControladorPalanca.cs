@@ -32,10 +32,10 @@ public class ControladorPalanca : MonoBehaviour
 
     public void ObtenerRecompensasPendientes()
     {
-        ControladorRecompensa Crom = FindAnyObjectByType<ControladorRecompensa>();
+        ControladorRecompensa cRecompensa = FindAnyObjectByType<ControladorRecompensa>();
         // Shares the reward controller's pending list rather than copying it, so later changes
         // there show up here.
-        lRecompensa = Crom.lRecompensasPendientes;
+        lRecompensa = cRecompensa.lRecompensasPendientes;
     }
 
     public void AgregarObjeto(int i)

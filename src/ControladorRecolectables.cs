@@ -34,10 +34,10 @@ public class ControladorRecolectables : MonoBehaviour
         //Se activan los cubos
         controladorVidas.ActivarCubos();
         //Se le asignan los valores de vida
-        Tween T = controladorVidas.QuitarVidaCubo(vida);
+        Tween tween = controladorVidas.QuitarVidaCubo(vida);
         //Le quitan los valores de vida
         vida--;
-        return T;
+        return tween;
 
     }
 
@@ -46,14 +46,14 @@ public class ControladorRecolectables : MonoBehaviour
         //Se genera el objeto
         GameObject go = Instantiate(gpDrop);
         // A null tween means the board did not accept the drop on casillaDrop.
-        Tween T = GameObject.FindAnyObjectByType<ControladorTablero>().AsignarObjetoCasilla(go, casillaDrop);
-        if (T == null)
+        Tween tween = GameObject.FindAnyObjectByType<ControladorTablero>().AsignarObjetoCasilla(go, casillaDrop);
+        if (tween == null)
         {
             // Fallback: the drop rises one unit over one second at the next cell, shrinks to zero
             // over one second, then is destroyed.
             go.transform.position = cPosterior.gLugar.transform.position;
             Vector3 posicionFinal = new(go.transform.position.x, go.transform.position.y + 1, go.transform.position.z);
-            T = go.transform.DOMove(posicionFinal, 1)
+            tween = go.transform.DOMove(posicionFinal, 1)
             .OnComplete(() =>
             {
                 go.transform.DOScale(Vector3.zero, 1)
@@ -64,7 +64,7 @@ public class ControladorRecolectables : MonoBehaviour
             });
         }
 
-        return T;
+        return tween;
     }
 
 }

@@ -170,10 +170,10 @@ public class ControladorRobots : MonoBehaviour
     /// </summary>
     public IEnumerator MoverPersonajeTransform(Transform posicionFinal)
     {
-        float Velocidad = GetComponent<ControladorObjetos>().materiales.velocidad;
+        float velocidad = GetComponent<ControladorObjetos>().materiales.velocidad;
         while (Vector3.Distance(transform.position, posicionFinal.position) > 0.1f)
         {
-            transform.position = Vector3.MoveTowards(transform.position, posicionFinal.position, Velocidad * Time.deltaTime);
+            transform.position = Vector3.MoveTowards(transform.position, posicionFinal.position, velocidad * Time.deltaTime);
             yield return null;
         }
     }

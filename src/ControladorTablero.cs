@@ -140,11 +140,11 @@ public class ControladorTablero : MonoBehaviour
     ///</summary>
     private Vector2? BuscarCasillaLibre(int lineaActual, int columnaActual)
     {
-        ControladorMovimiento cr = FindAnyObjectByType<ControladorMovimiento>();
+        ControladorMovimiento cMovimiento = FindAnyObjectByType<ControladorMovimiento>();
         // Derecha, Izquierda, Arriba, Abajo
-        Vector2[] Vdirecciones = { Vector2.right, Vector2.left, Vector2.up, Vector2.down };
+        Vector2[] direcciones = { Vector2.right, Vector2.left, Vector2.up, Vector2.down };
 
-        foreach (var dir in Vdirecciones)
+        foreach (var dir in direcciones)
         {
             int nuevaLinea = lineaActual;
             int nuevaColumna = columnaActual;
@@ -156,7 +156,7 @@ public class ControladorTablero : MonoBehaviour
 
                 // Bounds come from the movement controller, so its limits must match the size of
                 // llinea or the indexing below can go out of range.
-                if (cr.VerificarLimites(nuevaLinea, nuevaColumna)) // Verifica si está dentro del rango
+                if (cMovimiento.VerificarLimites(nuevaLinea, nuevaColumna)) // Verifica si está dentro del rango
                 {
                     if (llinea[nuevaLinea].lCasillas[nuevaColumna].gContenido == null)
                     {

@@ -67,17 +67,17 @@ public class ControladorTurnos : MonoBehaviour
             cr.gFlecha.SetActive(true);
             buttonManager = cr.buttonManager;
             
-            foreach (AccionBase acciones in buttonManager.aAccionesSelec)
+            foreach (AccionBase accion in buttonManager.aAccionesSelec)
             {
                 // An action that costs more than the energy left is skipped, not stopped at, so
                 // cheaper actions later in the list still run. For example, with 5 energy and
                 // costs 3, 4, 2, the first and third run and 0 remains.
-                if (cr.iCantEnergia >= acciones.iCantEnergia)
+                if (cr.iCantEnergia >= accion.iCantEnergia)
                 {
-                    cr.iCantEnergia -= acciones.iCantEnergia;
+                    cr.iCantEnergia -= accion.iCantEnergia;
                     controladorMovimiento.ActualizarEnergiaInfoPantalla(cr.iCantEnergia);
 
-                    yield return StartCoroutine(acciones.Ejecutar(cr));
+                    yield return StartCoroutine(accion.Ejecutar(cr));
                 }
             }
             print("Se terminaron de ejercutar las acciones y este es w:"+j);

@@ -55,11 +55,11 @@ public class ControladorTurnos1 : MonoBehaviour
             buttonManager = cr.buttonManager;
             // The list is new and empty, so the dispatch loop below runs zero times and no
             // movement happens per robot.
-            List<string> ListaDirecciones = new List<string>();
+            List<string> listaDirecciones = new List<string>();
             
-            for (int i = 0; i < ListaDirecciones.Count; i++)
+            for (int i = 0; i < listaDirecciones.Count; i++)
             {
-                string direccion = ListaDirecciones[i];
+                string direccion = listaDirecciones[i];
                 if (direccion == "Abajo")
                 {
                     yield return StartCoroutine(controladorMovimiento.MoverPersonajeCorrutina(ControladorMovimiento.DireccionMovimiento.Abajo, objsMover[j]));

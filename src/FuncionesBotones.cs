@@ -55,18 +55,18 @@ public class FuncionesBotones : MonoBehaviour
         print("Padre");
         if(accionBase is AccionCondicional)
         {
-            ControladorPanelCondicionalDerecho paneldato = FindAnyObjectByType<ControladorPanelCondicionalDerecho>();
+            ControladorPanelCondicionalDerecho panelCondDer = FindAnyObjectByType<ControladorPanelCondicionalDerecho>();
             print("Era una accion Condicional, se prenderan los botones");
-            paneldato.accionCondicional = accionBase as AccionCondicional;
-            paneldato.ActivarBotones();
-            print(paneldato.accionCondicional.condicion);
-            print(paneldato.accionCondicional.condicion.ObtenerTipoCondicion());
-            print(paneldato.accionCondicional.condicion.materialEvaluar);
-            print(paneldato.accionCondicional.condicion.gSeleccionado);
-            print(paneldato.accionCondicional.condicion.iEvaluar);
+            panelCondDer.accionCondicional = accionBase as AccionCondicional;
+            panelCondDer.ActivarBotones();
+            print(panelCondDer.accionCondicional.condicion);
+            print(panelCondDer.accionCondicional.condicion.ObtenerTipoCondicion());
+            print(panelCondDer.accionCondicional.condicion.materialEvaluar);
+            print(panelCondDer.accionCondicional.condicion.gSeleccionado);
+            print(panelCondDer.accionCondicional.condicion.iEvaluar);
 
             ControladorPanelIfDerecho ifDerecho=  FindAnyObjectByType<ControladorCondicional>().controladorPanelIfDerecho;
-            AccionCondicional condicional = paneldato.accionCondicional;
+            AccionCondicional condicional = panelCondDer.accionCondicional;
 
             ifDerecho.panelMenuIfInfo.SetActive(true);
             ifDerecho.controladorRobots = controladorRobots;
@@ -85,30 +85,30 @@ public class FuncionesBotones : MonoBehaviour
         }
         else if(accionBase is AccionCiclo)
         {
-            ControladorPanelCondicionalDerecho paneldato = FindAnyObjectByType<ControladorPanelCondicionalDerecho>();
+            ControladorPanelCondicionalDerecho panelCondDer = FindAnyObjectByType<ControladorPanelCondicionalDerecho>();
             print("Era una accion Condicional, se prenderan los botones");
-            paneldato.accionCiclo = accionBase as AccionCiclo;
-            paneldato.ActivarBotones();
-            print(paneldato.accionCiclo.condicion);
-            print(paneldato.accionCiclo.condicion.ObtenerTipoCondicion());
-            print(paneldato.accionCiclo.condicion.materialEvaluar);
-            print(paneldato.accionCiclo.condicion.gSeleccionado);
-            print(paneldato.accionCiclo.condicion.iEvaluar);
+            panelCondDer.accionCiclo = accionBase as AccionCiclo;
+            panelCondDer.ActivarBotones();
+            print(panelCondDer.accionCiclo.condicion);
+            print(panelCondDer.accionCiclo.condicion.ObtenerTipoCondicion());
+            print(panelCondDer.accionCiclo.condicion.materialEvaluar);
+            print(panelCondDer.accionCiclo.condicion.gSeleccionado);
+            print(panelCondDer.accionCiclo.condicion.iEvaluar);
 
             ControladorPanelIfDerecho ifDerecho = FindAnyObjectByType<ControladorCondicional>().controladorPanelIfDerecho;
-            AccionCiclo condicional = paneldato.accionCiclo;
+            AccionCiclo ciclo = panelCondDer.accionCiclo;
 
             ifDerecho.panelMenuIfInfo.SetActive(true);
             ifDerecho.controladorRobots = controladorRobots;
-            ifDerecho.textoCasillaCondicion.text = condicional.condicion.ObtenerTipoCondicion().ToString();
-            ifDerecho.textoCasillaObjeto.text = condicional.condicion.gSeleccionado.name;
-            if (condicional.condicion.materialEvaluar != null)
+            ifDerecho.textoCasillaCondicion.text = ciclo.condicion.ObtenerTipoCondicion().ToString();
+            ifDerecho.textoCasillaObjeto.text = ciclo.condicion.gSeleccionado.name;
+            if (ciclo.condicion.materialEvaluar != null)
             {
-                ifDerecho.textoCasillaValor.text = condicional.condicion.materialEvaluar.name;
+                ifDerecho.textoCasillaValor.text = ciclo.condicion.materialEvaluar.name;
             }
             else
             {
-                ifDerecho.textoCasillaValor.text = condicional.condicion.bEvaluar.ToString();
+                ifDerecho.textoCasillaValor.text = ciclo.condicion.bEvaluar.ToString();
             }
             ifDerecho.funcionesBotones = this;
             controladorMovimiento.PulsarActivarBotones();
@@ -373,9 +373,9 @@ public class FuncionesBotones : MonoBehaviour
     /// Registers the child in the chosen branch and moves its button to the matching spot in the
     /// panel hierarchy.
     /// </summary>
-    private void AgregarAccionToAccionCondicional(GameObject newButton, FuncionesBotones fb, AccionBase ab)
+    private void AgregarAccionToAccionCondicional(GameObject nuevoBoton, FuncionesBotones fb, AccionBase accion)
     {
-        accionCondicional.AgregarAccion(ab, agregarSiNo);
+        accionCondicional.AgregarAccion(accion, agregarSiNo);
         if (fb.agregarSiNo)
         {
             print("En AgregarAccionToAccionCondicional TRUE");
@@ -383,7 +383,7 @@ public class FuncionesBotones : MonoBehaviour
             print("Esta es la cantidad de acciones en si: " + accionCondicional.accionesSi.accionesBases.Count.ToString());
             // AgregarAccion already ran, so Count includes the new action. Example: If at index 1
             // with 2 yes-actions puts the button at index 3, just before Else.
-            newButton.transform.SetSiblingIndex(accionCondicional.gBoton.transform.GetSiblingIndex() + accionCondicional.accionesSi.accionesBases.Count); // Mueve el botón al final
+            nuevoBoton.transform.SetSiblingIndex(accionCondicional.gBoton.transform.GetSiblingIndex() + accionCondicional.accionesSi.accionesBases.Count); // Mueve el botón al final
 
             controladorMovimiento.ActualizarEnergiaInfoPantalla(accionCondicional.accionesSi.iCantEnergiaRestante);
         }
@@ -398,7 +398,7 @@ public class FuncionesBotones : MonoBehaviour
             print(agregarAAccionIf);
 
             // Actualizar la posición en la jerarquía
-            newButton.transform.SetSiblingIndex(agregarAAccionIf);
+            nuevoBoton.transform.SetSiblingIndex(agregarAAccionIf);
 
             controladorMovimiento.ActualizarEnergiaInfoPantalla(accionCondicional.accionesNo.iCantEnergiaRestante);
         }
@@ -528,12 +528,12 @@ public class FuncionesBotones : MonoBehaviour
         print("Aqui es donde se genera los botones del panel de la derecha PARA EL CICLO");
         nuevoBoton.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
 
-        ControladorPanelCondicionalDerecho paneldato = FindAnyObjectByType<ControladorPanelCondicionalDerecho>();
+        ControladorPanelCondicionalDerecho panelCondDer = FindAnyObjectByType<ControladorPanelCondicionalDerecho>();
         print("Era una accion Condicional, se prenderan los botones");
-        paneldato.accionCondicional = null;
-        paneldato.accionCiclo = auxAccion as AccionCiclo;
-        paneldato.panelBotones.SetActive(true);
-        paneldato.ActivarBotones();
+        panelCondDer.accionCondicional = null;
+        panelCondDer.accionCiclo = auxAccion as AccionCiclo;
+        panelCondDer.panelBotones.SetActive(true);
+        panelCondDer.ActivarBotones();
         accionCiclo.iCantEnergiaRestante = controladorRobots.iCantEnergia;
         accionCiclo.accionesSi.iCantEnergiaRestante = controladorRobots.iCantEnergia;
         controladorMovimiento.iCantEnergia = controladorRobots.iCantEnergia;
@@ -552,12 +552,12 @@ public class FuncionesBotones : MonoBehaviour
     {
         print("Aqui es donde se genera los botones del panel de la derecha para la condicion IF");
         nuevoBoton.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
-        ControladorPanelCondicionalDerecho paneldato = FindAnyObjectByType<ControladorPanelCondicionalDerecho>();
+        ControladorPanelCondicionalDerecho panelCondDer = FindAnyObjectByType<ControladorPanelCondicionalDerecho>();
         print("Era una accion Condicional, se prenderan los botones");
-        paneldato.accionCiclo = null;
-        paneldato.accionCondicional = auxAccion as AccionCondicional;
-        paneldato.panelBotones.SetActive(true);
-        paneldato.ActivarBotones();
+        panelCondDer.accionCiclo = null;
+        panelCondDer.accionCondicional = auxAccion as AccionCondicional;
+        panelCondDer.panelBotones.SetActive(true);
+        panelCondDer.ActivarBotones();
         accionCondicional.iCantEnergiaRestante = controladorRobots.iCantEnergia;
         accionCondicional.accionesSi.iCantEnergiaRestante = accionCondicional.iCantEnergiaRestante;
         accionCondicional.accionesNo.iCantEnergiaRestante = accionCondicional.iCantEnergiaRestante;
@@ -569,7 +569,7 @@ public class FuncionesBotones : MonoBehaviour
         accionCondicional.gBotonElse = nuevoBotonElse;
         FuncionesBotones funcionesBotonesElse = nuevoBotonElse.GetComponent<FuncionesBotones>();
         nuevoBotonElse.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
-        funcionesBotonesElse.accionBase = paneldato.accionCondicional;
+        funcionesBotonesElse.accionBase = panelCondDer.accionCondicional;
         var button = nuevoBotonElse.GetComponent<Button>();
         print(button.name);
         button.onClick.RemoveAllListeners();
@@ -577,7 +577,7 @@ public class FuncionesBotones : MonoBehaviour
         {
             funcionesBotonesElse.ActivarMenuBotonCondPadre();
         });
-        paneldato.accionCondicional.gBotonElse = nuevoBotonElse;
+        panelCondDer.accionCondicional.gBotonElse = nuevoBotonElse;
         funcionesBotonesElse.buttonText.text = "Else";
         fb.buttonManager.aAccionesSelec.Add(accionCondicional);
         accionCondicional.accionesSi.iCantEnergiaRestante -= accionCondicional.iCantEnergia;

@@ -36,18 +36,18 @@ public class MenuCreacion : MonoBehaviour
     {
         for(int i = 0; i < recetas.Count; i++)
         {
-            GameObject aux = Instantiate(prefabsOpcionesCreacion, contentOpciones.transform);
-            ControladorOpcionCreacion cOpcionCreacion = aux.GetComponent<ControladorOpcionCreacion>();
+            GameObject gOpcion = Instantiate(prefabsOpcionesCreacion, contentOpciones.transform);
+            ControladorOpcionCreacion cOpcionCreacion = gOpcion.GetComponent<ControladorOpcionCreacion>();
             cOpcionCreacion.recetaObjeto = recetas[i];
             cOpcionCreacion.materialesObjetos = recetas[i].material;
             cOpcionCreacion.materialSprite = recetas[i].recetaSprite;
 
             // The two listeners run in the order added; both run in the same click, so the recipe
             // is set before the waiting coroutine resumes.
-            aux.GetComponent<Button>().onClick.RemoveAllListeners();
+            gOpcion.GetComponent<Button>().onClick.RemoveAllListeners();
 
-            aux.GetComponent<Button>().onClick.AddListener(()=> CambiarBool());
-            aux.GetComponent<Button>().onClick.AddListener(()=>AsignarCreacion(cOpcionCreacion));
+            gOpcion.GetComponent<Button>().onClick.AddListener(()=> CambiarBool());
+            gOpcion.GetComponent<Button>().onClick.AddListener(()=>AsignarCreacion(cOpcionCreacion));
 
         }
     }

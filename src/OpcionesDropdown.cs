@@ -26,17 +26,17 @@ public class OpcionesDropdown : MonoBehaviour
 
     private void PopulateTMPDropdown()
     {
-        List<TMP_Dropdown.OptionData> aux = new();
+        List<TMP_Dropdown.OptionData> listaOpciones = new();
 
         foreach (var option in options)
         {
             TMP_Dropdown.OptionData optionData = new TMP_Dropdown.OptionData(option.optionName);
-            aux.Add(optionData);
+            listaOpciones.Add(optionData);
         }
 
         // Clearing first replaces any options set in the editor instead of appending to them.
         tmpDropdown.ClearOptions();
-        tmpDropdown.AddOptions(aux);
+        tmpDropdown.AddOptions(listaOpciones);
 
     }
 

@@ -31,18 +31,18 @@ public class PoolBotones : MonoBehaviour
         // Inicializar las pools
         foreach (var tipoDePool in tiposDePool)
         {
-            Queue<GameObject> aux = new Queue<GameObject>();
+            Queue<GameObject> cola = new Queue<GameObject>();
 
             for (int i = 0; i < tipoDePool.cantidadInicial; i++)
             {
                 GameObject obj = CrearObjeto(tipoDePool.prefab);
                 obj.SetActive(false);
-                aux.Enqueue(obj);
+                cola.Enqueue(obj);
             }
 
             // Two entries with the same tipo make Dictionary.Add throw, so each type must appear
             // once in tiposDePool.
-            pools.Add(tipoDePool.tipo, aux);
+            pools.Add(tipoDePool.tipo, cola);
         }
 
       
@@ -57,12 +57,12 @@ public class PoolBotones : MonoBehaviour
             return null;
         }
 
-        Queue<GameObject> aux = pools[tipo];
+        Queue<GameObject> cola = pools[tipo];
         // An empty queue does not fail: a new button is made, and returning it later makes the
         // pool grow past its initial size.
-        if (aux.Count > 0)
+        if (cola.Count > 0)
         {
-            GameObject obj = aux.Dequeue();
+            GameObject obj = cola.Dequeue();
             obj.SetActive(true);
             return obj;
         }
