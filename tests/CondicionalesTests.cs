@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// Trabajos 6, 7, 10h y 10i: bloques si y ciclo, armados y ejecutados en juego libre.
+// Bloques si y ciclo, armados y ejecutados en juego libre.
 public class CondicionalesTests
 {
     // Si (o Ciclo con while/for) sobre el objeto, con Arriba en su lista Si y, tras el botón No,

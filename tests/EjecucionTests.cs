@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Trabajos 10, 10a a 10g y 14: ejecutar los programas, desde el juego libre (diálogo 51)
+// Ejecutar los programas, desde el juego libre (diálogo 51)
 public class EjecucionTests
 {
     private static Partida Nueva() => Escena.Construir(51);

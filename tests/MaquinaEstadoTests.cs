@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Trabajo 15: la pieza con MaquinaEstado se mueve una casilla al empezar y después queda quieta.
+/// La pieza con MaquinaEstado se mueve una casilla al empezar y después queda quieta.
 /// </summary>
 public class MaquinaEstadoTests
 {

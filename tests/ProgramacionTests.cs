@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Trabajos 2, 3, 4, 5, 8 y 9: elegir un robot y armar su programa (acciones, Crear, if y sus hijos).
+// Elegir un robot y armar su programa (acciones, Crear, if y sus hijos).
 public class ProgramacionTests
 {
     private static Partida Jugar(int inicio, params string[] comandos)
