@@ -150,9 +150,9 @@ public class ControladorCondicional : MonoBehaviour
     }
 
     /// <summary>
-    /// Corrutina que fuerza al usuario a que seleccione los distintos desplegables del panel condicional (if) y lanza funciones dependiendo del "tipoBucle"
+    /// Corrutina que fuerza al usuario a que seleccione los distintos desplegables del panel condicional (if) y lanza funciones dependiendo del "tipoBloque"
     /// </summary>
-    public IEnumerator CondicionalIFCorrutina(FuncionesBotones fb, string tipoBucle)
+    public IEnumerator CondicionalIFCorrutina(FuncionesBotones fb, string tipoBloque)
     {
         panelMenuCondicion.SetActive(true); // activa el panel condicional (if)
         print("En corrutina de if");
@@ -185,7 +185,7 @@ public class ControladorCondicional : MonoBehaviour
         cAcciones.bAgregarSiNo = true;
         cAcciones.controladorMovimiento.cr.bDondeAgregarSiNo = true;
         // This has to run before fb.accionBase is assigned, because accionCreada is set inside it.
-        LlamarFuncionPorTipoAccion(tipoBucle, cAcciones, cAcciones.controladorMovimiento.cr);
+        LlamarFuncionPorTipoAccion(tipoBloque, cAcciones, cAcciones.controladorMovimiento.cr);
 
         accionCreada.iCantEnergia = fb.accionBase.iCantEnergia; // El if/ciclo creado cuesta lo mismo que el de la paleta
         fb.accionBase = accionCreada;
@@ -217,29 +217,29 @@ public class ControladorCondicional : MonoBehaviour
     }
 
     /// <summary>
-    /// Según el información de "tipoBucle", se crea un if/while/for y se le asigna las acciones a los botones de el panel derecho izquierdo y de abajo
+    /// Según el información de "tipoBloque", se crea un if/while/for y se le asigna las acciones a los botones de el panel derecho izquierdo y de abajo
     /// </summary>
-    private void LlamarFuncionPorTipoAccion(string tipoBucle, ControladorAccionesPanelIzq cAcciones, ControladorRobots cr)
+    private void LlamarFuncionPorTipoAccion(string tipoBloque, ControladorAccionesPanelIzq cAcciones, ControladorRobots cr)
     {
 
-        print("Se intento hacer un " + tipoBucle);
+        print("Se intento hacer un " + tipoBloque);
         // Only "if", "while" and "for" build an action. Any other string creates nothing, and
         // accionCreada keeps its previous value.
-        if (tipoBucle == "if")
+        if (tipoBloque == "if")
         {
             accionCondicionalEnEdicion = ScriptableObject.CreateInstance<AccionCondicional>();
 
-            AsignarDatosAccion(accionCondicionalEnEdicion, tipoBucle, Acciones.Si);
+            AsignarDatosAccion(accionCondicionalEnEdicion, tipoBloque, Acciones.Si);
 
             accionCondicionalEnEdicion.condicion = condicion;
             accionCreada = accionCondicionalEnEdicion;
             cAcciones.AsignarFuncionClicBotonesIzqCondicional(accionCondicionalEnEdicion, cr);
         }
-        else if (tipoBucle == "while" || tipoBucle == "for")
+        else if (tipoBloque == "while" || tipoBloque == "for")
         {
             accionCicloEnEdicion = ScriptableObject.CreateInstance<AccionCiclo>();
 
-            AsignarDatosAccion(accionCicloEnEdicion, tipoBucle, Acciones.Ciclo);
+            AsignarDatosAccion(accionCicloEnEdicion, tipoBloque, Acciones.Ciclo);
 
             accionCicloEnEdicion.condicion = condicion;
             accionCreada = accionCicloEnEdicion;
@@ -251,10 +251,10 @@ public class ControladorCondicional : MonoBehaviour
     /// Esta función es para cuando se crea un if/while/for, se le asigna un poolObjeto y un sAccion a la accion que se crea luego de aceptar la condicion,
     /// esto es para luego saber que tipo de poolObjeto crear cuando se esta editando la instruccion
     /// </summary>
-    private void AsignarDatosAccion(AccionBase accionModificar, string tipoBucle, AccionBase.Acciones tipoAccion)
+    private void AsignarDatosAccion(AccionBase accionModificar, string tipoBloque, AccionBase.Acciones tipoAccion)
     {
         accionModificar.accion = tipoAccion;
-        accionModificar.sAccion = tipoBucle;
+        accionModificar.sAccion = tipoBloque;
         // Both if and loop actions use the same parent button type for the right panel.
         accionModificar.poolTipoObjeto = PoolBotones.TipoDeObjeto.botonPanelDerechoCondPadre;
     }
